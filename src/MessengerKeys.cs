@@ -1,0 +1,13 @@
+namespace BelroVio
+{
+    public class MessengerKeys
+    {
+        public MessengerKeys()
+        {
+
+        }
+        public static string LoggedChanged = "LoggedChanged";
+        public static string NotificationsUpdate = "NotificationsUpdate";
+
+    }
+}

@@ -1,0 +1,10 @@
+namespace BelroVio.Models
+{
+    /// <summary>
+    /// Only Event and Restaurant suggestions exist; Event is 0 and the default.
+    /// </summary>
+    public enum SuggestionType
+    {
+        Event, Restaurant
+    }
+}

@@ -1,0 +1,13 @@
+using Xamarin.Forms;
+
+namespace BelroVio.Views.Navigation
+{
+    public partial class MainPage : MasterDetailPage
+    {
+        public MainPage()
+        {
+            // The menu binds to MenuViewModel on this page's BindingContext.
+            InitializeComponent();
+        }
+    }
+}
