@@ -11,7 +11,6 @@ using BelroVio.Sdk.Exceptions.Response;
 using BelroVio.Sdk.Models;
 using BelroVio.Sdk.Models.App;
 using BelroVio.Services.Navigation;
-using BelroVio.Services.Preferences;
 using BelroVio.ViewModels.Base;
 using BelroVio.ViewModels.Navigation;
 using Plugin.Iconize;
@@ -25,7 +24,7 @@ using Sdk = BelroVio.Sdk;
 
 namespace BelroVio
 {
-    public partial class App : Application
+    public partial class App : Xamarin.Forms.Application
     {
         private static INavigationService _navigationService;
 
@@ -94,7 +93,7 @@ namespace BelroVio
         private void InitPlugins()
         {
             Logger = new LoggerConfiguration()
-                .WriteTo.Logentries(Constants.LoggerToken)
+                .WriteTo.Logentries(Constants.LogEntriesId)
                 .CreateLogger();
 
             Iconize.With(new FontAwesomeBrandsModule())

@@ -8,7 +8,6 @@ namespace BelroVio.Classes
     using Sdk.Models.Modules.Bookings;
     using Sdk.Models.Modules.Cards;
     using Sdk.Models.Modules.Events;
-    using Sdk.Models.Modules.Gallery;
     using Sdk.Models.Modules.Posts;
     using Sdk.Models.Modules.Promotions;
     using Sdk.Models.Modules.Services;

@@ -16,7 +16,7 @@ namespace BelroVio.Components.Dashboard
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class DashboardItem : ContentView
     {
-        private MainPage RootPage => Application.Current.MainPage as MainPage;
+        private MainPage RootPage => Xamarin.Forms.Application.Current.MainPage as MainPage;
 
         public static readonly BindableProperty ItemProperty =
            BindableProperty.Create(nameof(Item),

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using BelroVio.Sdk.Models;
-using BelroVio.Views.General;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 

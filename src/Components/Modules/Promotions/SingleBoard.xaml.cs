@@ -1,6 +1,5 @@
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using PXM = BelroVio.Models.PXModels;
 
 namespace BelroVio.Components.Modules.Promotions
 {

@@ -22,12 +22,7 @@ namespace BelroVio.Sdk.Classes.RestClient
         /// </summary>
         public void AddHeader(GenericRestParameter genericRestParameter)
         {
-            _client.AddDefaultParameter(new Parameter
-            {
-                Name = genericRestParameter.Key,
-                Value = genericRestParameter.Value,
-                Type = ParameterType.HttpHeader
-            });
+            _client.AddDefaultParameter(new Parameter(genericRestParameter.Key, genericRestParameter.Value, ParameterType.HttpHeader));
         }
 
         public GenericRestResponse Execute(GenericRestRequest genericRequest)

@@ -1,7 +1,5 @@
 namespace BelroVio.Sdk.Models.Interfaces
 {
-    using Api;
-
     /// <summary>
     /// Interface which indicates that child model could be booked
     /// </summary>

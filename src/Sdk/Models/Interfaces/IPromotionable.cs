@@ -1,7 +1,5 @@
 namespace BelroVio.Sdk.Models.Interfaces
 {
-    using Api;
-
     /// <summary>
     /// Interface which indicates that child model is able to be processed by promotion mechanism
     /// </summary>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Input;
-using BelroVio.Sdk.ApiClient.Modules;
 using BelroVio.Sdk.Exceptions.Response;
 using BelroVio.Sdk.Models.Modules.Bookings;
 using BelroVio.ViewModels.Base;

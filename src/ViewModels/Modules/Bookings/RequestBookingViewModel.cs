@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BelroVio.Sdk.ApiClient.Modules;
 using BelroVio.Sdk.Exceptions;
 using BelroVio.Sdk.Exceptions.Response;
 using BelroVio.Sdk.Models.Interfaces;

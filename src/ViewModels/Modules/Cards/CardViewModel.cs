@@ -1,5 +1,4 @@
 using System.Threading.Tasks;
-using BelroVio.Sdk.ApiClient.Modules;
 using BelroVio.Sdk.Models.Modules.Cards;
 using BelroVio.ViewModels.Base;
 

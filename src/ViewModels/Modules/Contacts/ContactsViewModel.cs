@@ -122,7 +122,7 @@ namespace BelroVio.ViewModels.Modules.Contacts
         {
             var item = (Sdk.Models.Contact) obj;
 
-            if (item.Type == ContactType.Telephone)
+            if (item.Type == ContactType.Phone)
             {
                 try
                 {

@@ -1,7 +1,6 @@
 using System;
 using System.Threading.Tasks;
 using System.Windows.Input;
-using BelroVio.Sdk.ApiClient.Modules;
 using BelroVio.Sdk.Models.Modules.Events;
 using BelroVio.ViewModels.Base;
 using Xamarin.Essentials;

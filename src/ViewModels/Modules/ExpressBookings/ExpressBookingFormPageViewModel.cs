@@ -3,7 +3,6 @@ using BelroVio.Sdk.Exceptions;
 using BelroVio.Sdk.Exceptions.Response;
 using BelroVio.Sdk.Models.Base;
 using BelroVio.Sdk.Models.Modules.ExpressBookings;
-using BelroVio.Sdk.Models.Modules.Taxes;
 using BelroVio.ViewModels.Base;
 using System;
 using System.Collections.Generic;

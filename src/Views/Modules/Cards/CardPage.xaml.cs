@@ -1,5 +1,3 @@
-using BelroVio.Core.Interfaces;
-using BelroVio.Core.ViewModels;
 using BelroVio.Helpers;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

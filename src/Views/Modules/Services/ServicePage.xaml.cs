@@ -11,6 +11,9 @@ namespace BelroVio.Views.Modules.Services
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ServicePage : ContentPage
     {
+        // Named as the x:Name="PriceWide" grid of OfferPage.xaml; the points box copies its width.
+        private Grid PriceWide;
+
         public ServicePage()
         {
             InitializeComponent();
@@ -19,8 +22,10 @@ namespace BelroVio.Views.Modules.Services
         private static object AppResource(string key)
         {
             // Throws if the key is missing; values are read once when the page is built, so later
-            // theme changes don't reach these views.
-            return Application.Current.Resources[key];
+            // theme changes don't reach these views. App.xaml's font sizes are OnPlatform<double>,
+            // so those give this platform's double, as XAML's StaticResource would.
+            var value = Application.Current.Resources[key];
+            return value is OnPlatform<double> size ? (double)size : value;
         }
 
         /// <summary>
@@ -38,7 +43,7 @@ namespace BelroVio.Views.Modules.Services
             var prizeWideStyle = new Style(typeof(Grid));
             prizeWideStyle.Setters.Add(new Setter { Property = View.VerticalOptionsProperty, Value = LayoutOptions.Center });
             prizeWideStyle.Setters.Add(new Setter { Property = View.HorizontalOptionsProperty, Value = LayoutOptions.Center });
-            prizeWideStyle.Setters.Add(new Setter { Property = Layout.PaddingProperty, Value = new Thickness(10, 5) });
+            prizeWideStyle.Setters.Add(new Setter { Property = Xamarin.Forms.Layout.PaddingProperty, Value = new Thickness(10, 5) });
             prizeWideStyle.Setters.Add(new Setter { Property = VisualElement.BackgroundColorProperty, Value = AppResource("ButtonBackgroundColor") });
 
             var galleryButtonStyle = new Style(typeof(Button));
@@ -57,7 +62,7 @@ namespace BelroVio.Views.Modules.Services
             Resources = resources;
 
             SetDynamicResource(VisualElement.BackgroundColorProperty, "BackgroundColor");
-            SetBinding(Page.TitleProperty, "Title");
+            this.SetBinding(Page.TitleProperty, "Title");
 
             // Header: image with the three theme variants
             var headerGrid = new Grid { RowSpacing = 0, Margin = new Thickness(0) };

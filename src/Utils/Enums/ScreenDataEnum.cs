@@ -1,0 +1,7 @@
+namespace BelroVio.Utils.Enums
+{
+    public enum ScreenDataEnum
+    {
+        Historicable
+    }
+}

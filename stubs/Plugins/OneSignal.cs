@@ -1,0 +1,206 @@
+// Stand-in for the OneSignal SDK for Xamarin (Com.OneSignal, push notifications). The player id is
+// made once and kept in Preferences (shared name "onesignal"); the external user id is kept; a host
+// or test delivers an opened notification to the handler the app registered with OpenNotification.
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using Com.OneSignal.Abstractions;
+using Xamarin.Essentials;
+
+namespace Com.OneSignal.Abstractions
+{
+    public enum OSInFocusDisplayOption
+    {
+        None,
+        InAppAlert,
+        Notification
+    }
+
+    public delegate void NotificationOpened(OSNotificationOpenedResult result);
+
+    public delegate void IdsAvailableCallback(string playerID, string pushToken);
+
+    public class OSNotificationOpenedResult
+    {
+        public OSNotificationAction action;
+
+        public OSNotification notification;
+    }
+
+    public class OSNotificationAction
+    {
+        public enum ActionType
+        {
+            Opened,
+            ActionTaken
+        }
+
+        public string actionID;
+
+        public ActionType type;
+    }
+
+    public class OSNotification
+    {
+        public bool isAppInFocus;
+
+        public bool shown;
+
+        public OSNotificationPayload payload;
+    }
+
+    public class OSNotificationPayload
+    {
+        public string notificationID;
+
+        public string title;
+
+        public string body;
+
+        public Dictionary<string, object> additionalData;
+    }
+
+    public interface IOneSignal
+    {
+        /// <summary>
+        /// The app id given to StartInit, or null before it.
+        /// </summary>
+        string AppId { get; }
+
+        OSInFocusDisplayOption InFocusDisplayOption { get; }
+
+        /// <summary>
+        /// The id last given to SetExternalUserId, or null before it.
+        /// </summary>
+        string ExternalUserId { get; }
+
+        XamarinBuilder StartInit(string appId);
+
+        void IdsAvailable(IdsAvailableCallback idsAvailableCallback);
+
+        void SetExternalUserId(string externalId);
+
+        /// <summary>
+        /// Not part of the real API: delivers an opened notification with this additional data to
+        /// the handler registered at EndInit. False when no handler is registered.
+        /// </summary>
+        bool OpenNotification(Dictionary<string, object> additionalData);
+    }
+
+    public class XamarinBuilder
+    {
+        private readonly OneSignalImplementation _oneSignal;
+        private OSInFocusDisplayOption _displayOption = OSInFocusDisplayOption.InAppAlert;
+        private NotificationOpened _notificationOpened;
+
+        internal XamarinBuilder(OneSignalImplementation oneSignal)
+        {
+            _oneSignal = oneSignal;
+        }
+
+        public XamarinBuilder InFocusDisplaying(OSInFocusDisplayOption display)
+        {
+            _displayOption = display;
+            return this;
+        }
+
+        public XamarinBuilder HandleNotificationOpened(NotificationOpened notificationOpened)
+        {
+            _notificationOpened = notificationOpened;
+            return this;
+        }
+
+        public void EndInit()
+        {
+            _oneSignal.Init(_displayOption, _notificationOpened);
+        }
+    }
+
+    internal class OneSignalImplementation : IOneSignal
+    {
+        private const string SharedName = "onesignal";
+        private const string PlayerIdKey = "PlayerId";
+        private const string PushTokenKey = "PushToken";
+
+        private NotificationOpened _notificationOpened;
+
+        public string AppId { get; private set; }
+
+        public OSInFocusDisplayOption InFocusDisplayOption { get; private set; }
+
+        public string ExternalUserId { get; private set; }
+
+        public XamarinBuilder StartInit(string appId)
+        {
+            AppId = appId;
+            return new XamarinBuilder(this);
+        }
+
+        internal void Init(OSInFocusDisplayOption displayOption, NotificationOpened notificationOpened)
+        {
+            InFocusDisplayOption = displayOption;
+            _notificationOpened = notificationOpened;
+        }
+
+        /// <summary>
+        /// Calls back at once with the device's player id and push token, made on first use and
+        /// kept in Preferences.
+        /// </summary>
+        public void IdsAvailable(IdsAvailableCallback idsAvailableCallback)
+        {
+            idsAvailableCallback?.Invoke(StoredId(PlayerIdKey), StoredId(PushTokenKey));
+        }
+
+        public void SetExternalUserId(string externalId)
+        {
+            ExternalUserId = externalId;
+        }
+
+        public bool OpenNotification(Dictionary<string, object> additionalData)
+        {
+            var data = additionalData ?? new Dictionary<string, object>();
+            var handler = _notificationOpened;
+            DeviceLog.Add("[OneSignal] notification opened: " + string.Join(", ", data.Select(pair => $"{pair.Key}={pair.Value}")));
+
+            if (handler == null)
+                return false;
+
+            handler(new OSNotificationOpenedResult
+            {
+                action = new OSNotificationAction { type = OSNotificationAction.ActionType.Opened },
+                notification = new OSNotification
+                {
+                    shown = true,
+                    payload = new OSNotificationPayload
+                    {
+                        notificationID = Guid.NewGuid().ToString(),
+                        additionalData = data
+                    }
+                }
+            });
+            return true;
+        }
+
+        private static string StoredId(string key)
+        {
+            var id = Preferences.Get(key, null, SharedName);
+            if (string.IsNullOrEmpty(id))
+            {
+                id = Guid.NewGuid().ToString();
+                Preferences.Set(key, id, SharedName);
+            }
+
+            return id;
+        }
+    }
+}
+
+namespace Com.OneSignal
+{
+    public static class OneSignal
+    {
+        private static readonly Lazy<IOneSignal> _current = new Lazy<IOneSignal>(() => new OneSignalImplementation());
+
+        public static IOneSignal Current => _current.Value;
+    }
+}

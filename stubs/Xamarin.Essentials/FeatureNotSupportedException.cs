@@ -1,0 +1,23 @@
+// Stand-in for the Xamarin.Essentials package: FeatureNotSupportedException, which the app
+// catches around the dialer and mail (never thrown here: this device supports both).
+using System;
+
+namespace Xamarin.Essentials
+{
+    public class FeatureNotSupportedException : NotSupportedException
+    {
+        public FeatureNotSupportedException()
+        {
+        }
+
+        public FeatureNotSupportedException(string message)
+            : base(message)
+        {
+        }
+
+        public FeatureNotSupportedException(string message, Exception innerException)
+            : base(message, innerException)
+        {
+        }
+    }
+}
