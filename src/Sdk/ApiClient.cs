@@ -44,39 +44,28 @@ namespace BelroVio.Sdk
         public static ModulesRepository Modules { get { return new ModulesRepository(); } }
 
         /// <summary>
-        /// Builds the shared client over apiUrl (for example "https://panel.example/api"). A
-        /// trailing "/" is dropped because the client puts one between the base and each path. It
-        /// can run again (on reconnect): the token, language and push token set before are kept.
+        /// Builds the shared client over apiUrl (for example "https://panel.example/api"). It can
+        /// run again (on reconnect): the token, language and push token set before are kept.
         /// </summary>
         public static void Initialize(string apiUrl)
         {
-            if (string.IsNullOrWhiteSpace(apiUrl))
-                throw new ArgumentNullException(nameof(apiUrl));
-
-            Client = new HttpRestClient(new Uri(apiUrl.Trim().TrimEnd('/')));
+            Client = new HttpRestClient(new Uri(apiUrl));
         }
 
         /// <summary>
-        /// Sent as the Accept-Language header, for example "it-IT". Null or empty removes it.
+        /// Sent as the Accept-Language header, for example "it-IT".
         /// </summary>
         public static void SetLanguage(string language)
         {
-            LanguageParameter = string.IsNullOrWhiteSpace(language) ? null : Header(LANGUAGE_HEADER, language);
+            LanguageParameter = Header(LANGUAGE_HEADER, language);
         }
 
         /// <summary>
-        /// Sent as "Authorization: Bearer &lt;token&gt;" on every call that uses the token. Null or
-        /// empty removes it.
+        /// Sent as "Authorization: Bearer &lt;token&gt;" on every call that uses the token.
         /// </summary>
         public static void SetToken(string token)
         {
-            if (string.IsNullOrWhiteSpace(token))
-            {
-                RemoveToken();
-                return;
-            }
-
-            TokenParameter = Header(TOKEN_HEADER, TOKEN_SCHEME + token.Trim());
+            TokenParameter = Header(TOKEN_HEADER, TOKEN_SCHEME + token);
         }
 
         public static void RemoveToken()
@@ -85,12 +74,12 @@ namespace BelroVio.Sdk
         }
 
         /// <summary>
-        /// Sent as the X-Push-Token header (the OneSignal player id). Null or empty removes it, as
-        /// App does when OneSignal reports an empty id.
+        /// Sent as the X-Push-Token header (the OneSignal player id). Null removes it, as App
+        /// passes when OneSignal reports an empty id.
         /// </summary>
         public static void SetPushToken(string pushToken)
         {
-            if (string.IsNullOrWhiteSpace(pushToken))
+            if (pushToken == null)
             {
                 RemovePushToken();
                 return;

@@ -30,8 +30,8 @@ namespace BelroVio.Sdk.Repositories
         }
 
         /// <summary>
-        /// Each privacy is sent as its id and the user's choice only; a null list is sent as an
-        /// empty array. Validation errors come back as UnprocessableException.
+        /// Each privacy is sent as its id and the user's choice only. Validation errors come back
+        /// as UnprocessableException.
         /// </summary>
         public System.Threading.Tasks.Task<User> SignUpAsync(string appId, string email, string password, UserDevice device, UserProfile profile, List<Privacy> privacies)
         {
@@ -42,9 +42,7 @@ namespace BelroVio.Sdk.Repositories
                 { "password", password },
                 { "device", device },
                 { "profile", profile },
-                { "privacies", (privacies ?? new List<Privacy>())
-                    .Where(p => p != null)
-                    .Select(p => new Dictionary<string, object>() { { "id", p.Id }, { "value", p.Value } })
+                { "privacies", privacies.Select(p => new Dictionary<string, object>() { { "id", p.Id }, { "value", p.Value } })
                     .ToList() }
             };
             return Execute<User>(request, body, useToken: false);
