@@ -62,6 +62,15 @@ namespace Host
 
                 app = new BelroVio.App();
                 Application.Current = app;
+                // A renderer marks the page it shows as ready; until then a page keeps its alerts
+                // queued, and the app's alerts go through the main page.
+                app.PropertyChanged += (sender, e) =>
+                {
+                    if (e.PropertyName == nameof(Application.MainPage) && app.MainPage != null)
+                        app.MainPage.IsPlatformEnabled = true;
+                };
+                if (app.MainPage != null)
+                    app.MainPage.IsPlatformEnabled = true;
                 app.SendStart();
             });
             UiThread.WaitIdle();
