@@ -33,7 +33,6 @@ namespace BelroVio.Validations
             set 
             {
                 isValid = value;
-                Errors.Clear();
                 OnPropertyChanged();
             }
         }

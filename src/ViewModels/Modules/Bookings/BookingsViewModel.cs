@@ -30,8 +30,18 @@ namespace BelroVio.ViewModels.Modules.Bookings
         public ICommand TapBookingCommand =>
             new Command(OnTapBookingCommand);
 
-        void OnTapBookingCommand(object obj)
+        async void OnTapBookingCommand(object obj)
         {
+            var item = (Booking) obj;
+
+            try
+            {
+                await NavigationService.NavigateToAsync<BookingViewModel, Booking>(item, AppModule);
+            }
+            catch (Exception e)
+            {
+                Console.Write(e);
+            }
         }
 
         public string Description

@@ -25,8 +25,8 @@ namespace BelroVio.ViewModels.Modules.Bookings
 
         public RequestBookingViewModel()
         {
-            // Every login change re-runs InitializeAsync() without a parameter, not the IBookable
-            // overload, so Bookable and the form values are kept.
+            // Every login change re-runs InitializeAsync with the current Bookable, so it and the
+            // message are kept.
             MessagingCenter.Subscribe<string>(this, MessengerKeys.LoggedChanged, OnLoggedChanged);
 
             _message = new ValidatableObject<string>();
@@ -93,7 +93,7 @@ namespace BelroVio.ViewModels.Modules.Bookings
 
         private async void OnLoggedChanged(string obj)
         {
-            await InitializeAsync();
+            await InitializeAsync(Bookable);
         }
 
         public string Description

@@ -1,0 +1,178 @@
+using System;
+using System.Linq;
+using System.Threading.Tasks;
+using Acr.UserDialogs;
+using Backend;
+using BelroVio.Components;
+using BelroVio.Sdk.Models.Enums;
+using BelroVio.ViewModels;
+using BelroVio.ViewModels.Modules.Bookings;
+using BelroVio.ViewModels.Modules.ExpressBookings;
+using BelroVio.ViewModels.Modules.Promotions;
+using BelroVio.ViewModels.Navigation;
+using BelroVio.Views.Modules.Bookings;
+using Host;
+using Xamarin.Forms;
+using Xunit;
+
+namespace BelroVio.Tests
+{
+    public class BookingTests
+    {
+        internal static MenuViewModel Menu =>
+            UiThread.Invoke(() => Task.FromResult(((MainViewModel)Application.Current.MainPage.BindingContext).MenuViewModel));
+
+        internal static void Open(ModuleType type) => AppHarness.Run(Menu.MenuItemSelectedCommand, Menu.MenuItems.First(m => m.Type == type));
+
+        internal static void CloseLogin() => AppHarness.Run(AppHarness.ViewModel<LoginViewModel>().CloseModal);
+
+        /// <summary>Signs in on the login modal shown on top.</summary>
+        internal static void SignIn()
+        {
+            var login = AppHarness.ViewModel<LoginViewModel>();
+            AppHarness.Do(() => { login.Email = "mario.rossi@example.com"; login.Password = "Password1!"; });
+            AppHarness.Run(login.SignInCommand);
+        }
+
+        internal static bool Shows<T>() => UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<T>().Any()));
+
+        /// <summary>Taps the login prompt of the current page, then signs in on the login it opens.</summary>
+        internal static void SignInFromPrompt()
+        {
+            AppHarness.Do(() =>
+            {
+                var image = Screen.Visible(Screen.CurrentPage).OfType<RequireLogin>().SelectMany(Screen.Visible).OfType<Image>().First();
+                image.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(image);
+            });
+            SignIn();
+        }
+
+        static RequestBookingViewModel OpenRequestForm()
+        {
+            Open(ModuleType.Promotions);
+            AppHarness.Run(AppHarness.ViewModel<PromotionsViewModel>().TapPromotionCommand, AppHarness.ViewModel<PromotionsViewModel>().Promotions.First(p => p.Id == "601"));
+            AppHarness.Run(AppHarness.ViewModel<PromotionViewModel>().RequestBookingCommand);
+            return AppHarness.ViewModel<RequestBookingViewModel>();
+        }
+
+        static int BookingsOnServer(AppHarness h)
+        {
+            lock (h.Backend.State.Sync)
+                return h.Backend.State.FindCustomer("42").Bookings.Count;
+        }
+
+        [Fact]
+        public void BookingsNeedLoginThenListSortedAndOpenDetail()
+        {
+            using (new AppHarness())
+            {
+                CloseLogin();
+                Open(ModuleType.Bookings);
+                Assert.True(Shows<RequireLogin>());
+
+                SignInFromPrompt();
+                var list = AppHarness.ViewModel<BookingsViewModel>();
+                Assert.False(Shows<RequireLogin>());
+                Assert.Equal(new[] { "1701", "1702" }, list.Bookings.Select(b => b.Id));
+                Assert.Contains("Massaggio rilassante", AppHarness.Texts);
+
+                AppHarness.Run(list.TapBookingCommand, list.Bookings[1]);
+                Assert.IsType<BookingPage>(AppHarness.Page);
+                Assert.Equal("Prima volta", AppHarness.ViewModel<BookingViewModel>().Booking.Message);
+            }
+        }
+
+        [Fact]
+        public void RequestBookingChecksMessageShowsServerErrorsSendsAndListsIt()
+        {
+            using (var h = new AppHarness())
+            {
+                SignIn();
+                var form = OpenRequestForm();
+                Assert.IsType<RequestBookingPage>(AppHarness.Page);
+                Assert.Contains("Pacchetto viso", AppHarness.Texts);
+
+                AppHarness.Run(form.SendBookingCommand);
+                Assert.Equal(new[] { "Inserisci il messaggio" }, form.Message.Errors);
+
+                var promotion = StoreData.FindById(h.Backend.State.DefaultStore.Promotions, "601");
+                lock (h.Backend.State.Sync)
+                    promotion["show_booking"] = false;
+                AppHarness.Do(() => form.Message.Value = "Sabato mattina");
+                AppHarness.Run(form.SendBookingCommand);
+                Assert.Contains("Errore | Il servizio selezionato non è prenotabile.\n", AppHarness.Dialogs);
+                Assert.Equal(2, BookingsOnServer(h));
+                lock (h.Backend.State.Sync)
+                    promotion["show_booking"] = true;
+
+                UserDialogs.ClearToasts();
+                AppHarness.Do(() =>
+                {
+                    form.DateFrom.Value = new DateTime(2027, 5, 8);
+                    form.TimeFrom.Value = new TimeSpan(14, 30, 45);
+                });
+                AppHarness.Run(form.SendBookingCommand);
+                Assert.Contains("Prenotazione effettuata con successo", UserDialogs.Toasts);
+                Assert.IsType<Views.Modules.Promotions.PromotionPage>(AppHarness.Page);
+
+                Open(ModuleType.Bookings);
+                var booking = AppHarness.ViewModel<BookingsViewModel>().Bookings.Last();
+                Assert.Equal(("Pacchetto viso", new DateTime(2027, 5, 8, 14, 30, 0), "Sabato mattina"), (booking.Title, booking.From, booking.Message));
+            }
+        }
+
+        [Fact]
+        public void RequestBookingSignedOutNeedsLoginAndSendsAfterSignInFromPrompt()
+        {
+            using (var h = new AppHarness())
+            {
+                CloseLogin();
+                var form = OpenRequestForm();
+                Assert.True(Shows<RequireLogin>());
+                AppHarness.Do(() => form.Message.Value = "Domani");
+                AppHarness.Run(form.SendBookingCommand);
+                Assert.Contains("Errore | Devi essere loggato per poter prenotare un servizio", AppHarness.Dialogs);
+
+                SignInFromPrompt();
+                Assert.False(Shows<RequireLogin>());
+                Assert.Contains("Pacchetto viso", AppHarness.Texts);
+                AppHarness.Run(form.SendBookingCommand);
+                Assert.Equal(3, BookingsOnServer(h));
+            }
+        }
+
+        [Fact]
+        public void ExpressBookingNeedsLoginThenSendsSelectedItems()
+        {
+            using (var h = new AppHarness())
+            {
+                CloseLogin();
+                Open(ModuleType.ExpressBookings);
+                Assert.True(Shows<RequireLogin>());
+
+                SignInFromPrompt();
+                Open(ModuleType.Cards);
+                Open(ModuleType.ExpressBookings);
+                var form = AppHarness.ViewModel<ExpressBookingFormPageViewModel>();
+                Assert.Equal(new[] { "1301", "1302", "1303" }, form.Items.Select(i => i.Id));
+                Assert.Equal(DateTime.Today, form.ExpressBooking.Date);
+
+                UserDialogs.ClearToasts();
+                AppHarness.Do(() =>
+                {
+                    form.Items[1].IsSelected = true;
+                    form.ExpressBooking.Date = new DateTime(2027, 6, 1);
+                    form.ExpressBooking.Message = "Per due";
+                });
+                AppHarness.Tap("INVIA LA PRENOTAZIONE");
+                lock (h.Backend.State.Sync)
+                {
+                    var sent = h.Backend.State.ExpressBookings.Single();
+                    Assert.Equal((new DateTime(2027, 6, 1), "Per due", "1302"), (sent.Date, sent.Message, string.Join(",", sent.ItemIds)));
+                }
+                Assert.Contains("Prenotazione effettuata con successo", UserDialogs.Toasts);
+                Assert.IsNotType<Views.Modules.ExpressBookings.ExpressBookingFormPage>(AppHarness.Page);
+            }
+        }
+    }
+}
