@@ -1,0 +1,71 @@
+using Backend;
+using BelroVio.Sdk;
+using BelroVio.Sdk.Exceptions.Response;
+using BelroVio.Sdk.Models;
+using System.Threading.Tasks;
+using Xunit;
+
+namespace BelroVio.Tests
+{
+    /// <summary>
+    /// The SDK's own clients against the backend stand-in.
+    /// </summary>
+    public class SdkTests
+    {
+        private static readonly Store Store = new Store { Id = "1", ApplicationId = Constants.AppId };
+
+        private static BackendHost Start()
+        {
+            var host = BackendServer.Start("http://127.0.0.1:0");
+            ApiClient.Initialize("http://" + host.HostAndPort + "/api");
+            ApiClient.RemoveToken();
+            return host;
+        }
+
+        [Fact]
+        public async Task ErrorsMapToTheirExceptionsWithMessagesAndFieldErrors()
+        {
+            using (Start())
+            {
+                var unauthorized = await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.Modules.Bookings.GetBookingsAsync(Store));
+                Assert.Equal("Non autenticato: effettua l'accesso\n", unauthorized.GetMessages());
+
+                var invalid = await Assert.ThrowsAsync<UnprocessableException>(() => ApiClient.User.SignUpAsync(Constants.AppId, "mario.rossi@example.com", "short", null, new UserProfile { FirstName = "Anna" }, null));
+                Assert.Equal("The given data was invalid.", invalid.Message);
+                Assert.Equal("L'indirizzo email è già stato utilizzato.\n", invalid.GetErrors("email"));
+                Assert.Equal("La password deve contenere almeno 8 caratteri.\n", invalid.GetErrors("password"));
+                Assert.True(invalid.HasError("last_name"));
+                Assert.False(invalid.HasError("first_name"));
+
+                var notFound = await Assert.ThrowsAsync<NotFoundException>(() => ApiClient.Modules.Promotions.GetPromotionAsync(Store, "999"));
+                Assert.Equal("Promozione non trovata\n", notFound.GetMessages());
+            }
+        }
+
+        [Fact]
+        public async Task SignInGivesTheTokenThatCustomerRequestsNeed()
+        {
+            using (Start())
+            {
+                var wrong = await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.User.LogInAsync(Constants.AppId, "mario.rossi@example.com", "wrong", new UserDevice()));
+                Assert.Equal("Dati di accesso errati\n", wrong.GetMessages());
+                await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.User.GetUserAsync(Constants.AppId));
+
+                var user = await ApiClient.User.LogInAsync(Constants.AppId, "mario.rossi@example.com", "Password1!", new UserDevice());
+                Assert.Equal("42", user.Id);
+                ApiClient.SetToken(user.Device.JwtToken);
+                try
+                {
+                    Assert.Equal("mario.rossi@example.com", (await ApiClient.User.GetUserAsync(Constants.AppId)).Email);
+
+                    await ApiClient.User.LogOutAsync(Constants.AppId);
+                    await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.User.GetUserAsync(Constants.AppId));
+                }
+                finally
+                {
+                    ApiClient.RemoveToken();
+                }
+            }
+        }
+    }
+}
