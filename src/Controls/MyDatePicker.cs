@@ -19,7 +19,17 @@ namespace BelroVio.Controls
             set => SetValue(NullableDateProperty, value);
         }
 
-        public Color PlaceholderColor { get; set; }
+        public Color PlaceholderColor
+        {
+            get => _placeholderColor;
+            set
+            {
+                _placeholderColor = value;
+                ApplyNullableDate();
+            }
+        }
+
+        private Color _placeholderColor;
 
         public Color SelectedTextColor { get; set; }
 

@@ -62,6 +62,15 @@ namespace Host
 
                 app = new BelroVio.App();
                 Application.Current = app;
+                // As a renderer would, the platform enables the root page, so the alerts it shows
+                // (and those held while it was not enabled) reach the dialogs above.
+                var shown = app;
+                shown.MainPage.IsPlatformEnabled = true;
+                shown.PropertyChanged += (sender, args) =>
+                {
+                    if (args.PropertyName == nameof(Application.MainPage) && shown.MainPage != null)
+                        shown.MainPage.IsPlatformEnabled = true;
+                };
                 app.SendStart();
             });
             UiThread.WaitIdle();
