@@ -2,6 +2,7 @@ using Backend;
 using BelroVio.Sdk;
 using BelroVio.Sdk.Exceptions.Response;
 using BelroVio.Sdk.Models;
+using System.Collections.Generic;
 using System.Threading.Tasks;
 using Xunit;
 
@@ -30,7 +31,7 @@ namespace BelroVio.Tests
                 var unauthorized = await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.Modules.Bookings.GetBookingsAsync(Store));
                 Assert.Equal("Non autenticato: effettua l'accesso\n", unauthorized.GetMessages());
 
-                var invalid = await Assert.ThrowsAsync<UnprocessableException>(() => ApiClient.User.SignUpAsync(Constants.AppId, "mario.rossi@example.com", "short", null, new UserProfile { FirstName = "Anna" }, null));
+                var invalid = await Assert.ThrowsAsync<UnprocessableException>(() => ApiClient.User.SignUpAsync(Constants.AppId, "mario.rossi@example.com", "short", null, new UserProfile { FirstName = "Anna" }, new List<Privacy>()));
                 Assert.Equal("The given data was invalid.", invalid.Message);
                 Assert.Equal("L'indirizzo email è già stato utilizzato.\n", invalid.GetErrors("email"));
                 Assert.Equal("La password deve contenere almeno 8 caratteri.\n", invalid.GetErrors("password"));
