@@ -8,7 +8,7 @@ namespace BelroVio.Components.Modules.Promotions
     {
         public SingleClear()
         {
-            // Builds the compiled layout; content binds to BindingContext's Promotion and Service.
+            // Builds the compiled layout; content binds to BindingContext's Promotion.
             InitializeComponent();
         }
     }
