@@ -274,8 +274,6 @@ namespace BelroVio
 
         protected override void OnStart()
         {
-            Variables.IsStartUp = true;
-
             AppCenter.Start($"ios={Constants.AppCenterAnalyticsIos};android={Constants.AppCenterAnalyticsAndroid}",
                 typeof(Analytics), typeof(Crashes));
 

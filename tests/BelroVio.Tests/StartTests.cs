@@ -1,4 +1,11 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading.Tasks;
+using Backend;
+using BelroVio.ViewModels;
 using BelroVio.ViewModels.Navigation;
 using BelroVio.Views;
 using BelroVio.Views.Navigation;
@@ -10,19 +17,91 @@ namespace BelroVio.Tests
 {
     public class StartTests
     {
+        internal static MainPage Main => (MainPage)UiThread.Invoke(() => Task.FromResult(Application.Current.MainPage));
+
+        internal static MenuViewModel Menu => ((MainViewModel)Main.BindingContext).MenuViewModel;
+
+        internal static Page Home => UiThread.Invoke(() => Task.FromResult(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage));
+
+        internal static List<string> HomeTexts => UiThread.Invoke(() => Task.FromResult(Screen.Texts(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage)));
+
+        internal static void CloseLogin() => AppHarness.Run(AppHarness.ViewModel<LoginViewModel>().CloseModal);
+
         [Fact]
         public void FirstStartShowsMenuDashboardAndLoginOverThem()
         {
             using (new AppHarness())
             {
-                var main = UiThread.Invoke(() => System.Threading.Tasks.Task.FromResult(Application.Current.MainPage));
-                var mainPage = Assert.IsType<MainPage>(main);
-                var menu = (MenuViewModel)((MainViewModel)mainPage.BindingContext).MenuViewModel;
-
-                Assert.Equal(new[] { "Home", "Promozioni", "Servizi", "Offerte" }, menu.MenuItems.Take(4).Select(item => item.Title));
-                Assert.Equal(14, menu.MenuItems.Count);
+                Assert.Equal(new[] { "Home", "Promozioni", "Servizi", "Offerte" }, Menu.MenuItems.Take(4).Select(item => item.Title));
+                Assert.Equal(14, Menu.MenuItems.Count);
                 Assert.IsType<LoginPage>(AppHarness.Page);
-                Assert.Contains("Eventi", UiThread.Invoke(() => System.Threading.Tasks.Task.FromResult(Screen.Texts(((NavigationPage)mainPage.Detail).CurrentPage))));
+                Assert.Equal(new[] { "Promozioni", "Servizi", "Offerte", "Eventi", "Notizie", "Galleria", "Prenotazioni", "Prenotazione rapida", "Carte fedeltà" }, HomeTexts);
+            }
+        }
+
+        [Fact]
+        public void NoNetworkShowsTheConnectionErrorPage()
+        {
+            using (var h = new AppHarness(false))
+            {
+                Environment.SetEnvironmentVariable("BELROVIO_NETWORK", "none");
+                h.Launch();
+                Environment.SetEnvironmentVariable("BELROVIO_NETWORK", null);
+                Assert.IsType<ConnectionErrorPage>(AppHarness.Page);
+            }
+        }
+
+        [Fact]
+        public void UnreachableBackendShowsSetupErrorAndRetryReachesHome()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+
+            using (var h = new AppHarness(false))
+            {
+                Environment.SetEnvironmentVariable("BELROVIO_URL", "127.0.0.1:" + port);
+                h.Launch();
+                Assert.IsType<InitAppErrorPage>(AppHarness.Page);
+                var error = AppHarness.ViewModel<InitAppErrorViewModel>();
+                Assert.False(string.IsNullOrEmpty(error.Message));
+                Assert.Contains(error.Message, AppHarness.Texts);
+
+                using (BackendServer.Start("http://127.0.0.1:" + port))
+                {
+                    AppHarness.Run(error.Retry);
+                    Assert.IsType<DashboardPage>(Home);
+                    Assert.Equal(14, Menu.MenuItems.Count);
+                }
+            }
+        }
+
+        [Fact]
+        public void MenuOpensEachModuleTileOpensItsModuleAndStoreSwitchRebuildsHome()
+        {
+            using (new AppHarness())
+            {
+                CloseLogin();
+                var pages = new[] { "Promotions", "ServiceCategories", "Offers", "Events", "Posts", "Gallery", "Bookings",
+                    "ExpressBookingForm", "Cards", "Notifications", "Contacts", "About", "ExternalLinks" };
+                foreach (var (item, page) in Menu.MenuItems.Skip(1).Zip(pages, (item, page) => (item, page)))
+                {
+                    AppHarness.Run(Menu.MenuItemSelectedCommand, item);
+                    Assert.Equal(page + "Page", AppHarness.Page.GetType().Name);
+                    AppHarness.Run(Menu.MenuItemSelectedCommand, Menu.MenuItems[0]);
+                    Assert.IsType<DashboardPage>(AppHarness.Page);
+                }
+
+                AppHarness.Tap("Galleria");
+                Assert.Equal("GalleryPage", AppHarness.Page.GetType().Name);
+
+                var menu = Menu;
+                AppHarness.Do(() => menu.PickerSelectedStoreIndex = 1);
+                Assert.Equal(new[] { "Home", "Notizie", "Promozioni", "Contatti", "Sito web", "Notifiche" }, Menu.MenuItems.Select(item => item.Title));
+                Assert.Equal("2", Variables.SelectedStore.Id);
+                Assert.True(((DashboardViewModel)Home.BindingContext).IsWidget);
+                Assert.Equal(new[] { "Le ultime notizie", "Dove siamo" }, HomeTexts);
             }
         }
     }
