@@ -111,8 +111,8 @@ namespace BelroVio.Classes
                 case ModuleType.Cards:
 
 
-                    var card = (Card)backendModel;
-                    await NavigationService.NavigateToAsync<CardViewModel, Card>(card, module);
+                    var cardType = new CardType { Id = backendModel.Id };
+                    await NavigationService.NavigateToAsync<CardViewModel, CardType>(cardType, module);
 
                     break;
                 case ModuleType.Offers:

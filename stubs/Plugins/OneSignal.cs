@@ -1,6 +1,7 @@
 // Stand-in for the OneSignal SDK for Xamarin (Com.OneSignal, push notifications). The player id is
 // made once and kept in Preferences (shared name "onesignal"); the external user id is kept; a host
-// or test delivers an opened notification to the handler the app registered with OpenNotification.
+// or test delivers an opened notification to the handler the app registered with OpenNotification,
+// or, for one tapped while the app is closed, to the handler the next app registers at EndInit.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,9 +83,11 @@ namespace Com.OneSignal.Abstractions
 
         /// <summary>
         /// Not part of the real API: delivers an opened notification with this additional data to
-        /// the handler registered at EndInit. False when no handler is registered.
+        /// the handler registered at EndInit. False when no handler is registered. With appClosed
+        /// the notification was tapped while the app was closed: it is kept and delivered when the
+        /// next start registers its handler at EndInit, as OneSignal does on a cold start.
         /// </summary>
-        bool OpenNotification(Dictionary<string, object> additionalData);
+        bool OpenNotification(Dictionary<string, object> additionalData, bool appClosed = false);
     }
 
     public class XamarinBuilder
@@ -123,6 +126,7 @@ namespace Com.OneSignal.Abstractions
         private const string PushTokenKey = "PushToken";
 
         private NotificationOpened _notificationOpened;
+        private OSNotificationOpenedResult _launchNotification;
 
         public string AppId { get; private set; }
 
@@ -140,6 +144,11 @@ namespace Com.OneSignal.Abstractions
         {
             InFocusDisplayOption = displayOption;
             _notificationOpened = notificationOpened;
+
+            var launchNotification = _launchNotification;
+            _launchNotification = null;
+            if (launchNotification != null)
+                notificationOpened?.Invoke(launchNotification);
         }
 
         /// <summary>
@@ -156,16 +165,13 @@ namespace Com.OneSignal.Abstractions
             ExternalUserId = externalId;
         }
 
-        public bool OpenNotification(Dictionary<string, object> additionalData)
+        public bool OpenNotification(Dictionary<string, object> additionalData, bool appClosed = false)
         {
             var data = additionalData ?? new Dictionary<string, object>();
             var handler = _notificationOpened;
             DeviceLog.Add("[OneSignal] notification opened: " + string.Join(", ", data.Select(pair => $"{pair.Key}={pair.Value}")));
 
-            if (handler == null)
-                return false;
-
-            handler(new OSNotificationOpenedResult
+            var result = new OSNotificationOpenedResult
             {
                 action = new OSNotificationAction { type = OSNotificationAction.ActionType.Opened },
                 notification = new OSNotification
@@ -177,7 +183,18 @@ namespace Com.OneSignal.Abstractions
                         additionalData = data
                     }
                 }
-            });
+            };
+
+            if (appClosed)
+            {
+                _launchNotification = result;
+                return true;
+            }
+
+            if (handler == null)
+                return false;
+
+            handler(result);
             return true;
         }
 

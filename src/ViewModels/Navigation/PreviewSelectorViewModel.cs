@@ -33,11 +33,15 @@ namespace BelroVio.ViewModels.Navigation
                 // Short pause after the scanner closes, before initialization begins.
                 await Task.Delay(500);
                 
-                // A cancelled scan or an invalid code yields an empty NewApp, which fails this
-                // check, so nothing happens.
+                // A cancelled scan or a code without the three parts fails this check, so the
+                // selector only leaves its busy state.
                 if (newApp.CanBeInizialized())
                 {
                     await Task.Run(() =>  InitApp(newApp));
+                }
+                else
+                {
+                    IsBusy = false;
                 }
             }
             catch (Exception e)
