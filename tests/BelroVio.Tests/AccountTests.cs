@@ -21,9 +21,6 @@ namespace BelroVio.Tests
     /// </summary>
     public class AccountTests
     {
-        private static MenuViewModel Menu =>
-            UiThread.Invoke(() => Task.FromResult((MenuViewModel)((MainPage)Xamarin.Forms.Application.Current.MainPage).Master.BindingContext));
-
         private static Page Shown =>
             UiThread.Invoke(() => Task.FromResult(((NavigationPage)((MainPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage));
 
@@ -32,13 +29,6 @@ namespace BelroVio.Tests
 
         private static int ModalCount =>
             UiThread.Invoke(() => Task.FromResult(Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.Count));
-
-        private static void SignIn(string email, string password)
-        {
-            var login = AppHarness.ViewModel<LoginViewModel>();
-            AppHarness.Do(() => { login.Email = email; login.Password = password; });
-            AppHarness.Run(login.SignInCommand);
-        }
 
         private static int Calls(AppHarness h, string path)
         {
@@ -52,17 +42,17 @@ namespace BelroVio.Tests
             using (var h = new AppHarness())
             {
                 var login = AppHarness.ViewModel<LoginViewModel>();
-                SignIn("mario.rossi@example.com", "");
+                AppHarness.SignIn("mario.rossi@example.com", "");
                 Assert.True(login.AreCredentialsInvalid);
                 Assert.Contains("Inserisci email e password", AppHarness.Texts);
                 Assert.Empty(AppHarness.Dialogs);
                 Assert.Equal(0, Calls(h, "/login"));
 
-                SignIn("mario.rossi@example.com", "wrong");
+                AppHarness.SignIn("mario.rossi@example.com", "wrong");
                 Assert.Equal(new[] { "Errore | Dati di accesso errati" }, AppHarness.Dialogs);
                 Assert.Null(Variables.User);
 
-                SignIn("mario.rossi@example.com", "Password1!");
+                AppHarness.SignIn("mario.rossi@example.com", "Password1!");
                 Assert.Equal("42", Variables.User.Id);
                 Assert.False(login.AreCredentialsInvalid);
                 Assert.Equal(0, ModalCount);
@@ -146,11 +136,11 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                SignIn("mario.rossi@example.com", "Password1!");
+                AppHarness.SignIn("mario.rossi@example.com", "Password1!");
                 AppHarness.Tap("Servizi");
                 Assert.NotNull(AppSettings.AccessToken);
 
-                AppHarness.Run(Menu.GoLogoutCommand);
+                AppHarness.Run(AppHarness.Menu.GoLogoutCommand);
 
                 Assert.Null(Variables.User);
                 Assert.Null(AppSettings.AccessToken);
@@ -167,7 +157,7 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                SignIn("mario.rossi@example.com", "Password1!");
+                AppHarness.SignIn("mario.rossi@example.com", "Password1!");
 
                 h.Launch();
                 Assert.Equal("42", Variables.User.Id);

@@ -7,6 +7,8 @@ using System.Windows.Input;
 using Backend;
 using BelroVio;
 using BelroVio.Sdk;
+using BelroVio.ViewModels;
+using BelroVio.ViewModels.Navigation;
 using Host;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -67,6 +69,21 @@ namespace BelroVio.Tests
         }
 
         public static T ViewModel<T>() => (T)Page.BindingContext;
+
+        public static MenuViewModel Menu =>
+            UiThread.Invoke(() => Task.FromResult(((MainViewModel)Application.Current.MainPage.BindingContext).MenuViewModel));
+
+        public static void CloseLogin() => Run(ViewModel<LoginViewModel>().CloseModal);
+
+        /// <summary>
+        /// Types the credentials on the login modal shown on top and signs in, as a customer does.
+        /// </summary>
+        public static void SignIn(string email = "mario.rossi@example.com", string password = "Password1!")
+        {
+            var login = ViewModel<LoginViewModel>();
+            Do(() => { login.Email = email; login.Password = password; });
+            Run(login.SignInCommand);
+        }
 
         /// <summary>
         /// Runs on the UI thread and waits until the app settles.

@@ -19,20 +19,7 @@ namespace BelroVio.Tests
 {
     public class BookingTests
     {
-        internal static MenuViewModel Menu =>
-            UiThread.Invoke(() => Task.FromResult(((MainViewModel)Application.Current.MainPage.BindingContext).MenuViewModel));
-
-        internal static void Open(ModuleType type) => AppHarness.Run(Menu.MenuItemSelectedCommand, Menu.MenuItems.First(m => m.Type == type));
-
-        internal static void CloseLogin() => AppHarness.Run(AppHarness.ViewModel<LoginViewModel>().CloseModal);
-
-        /// <summary>Signs in on the login modal shown on top.</summary>
-        internal static void SignIn()
-        {
-            var login = AppHarness.ViewModel<LoginViewModel>();
-            AppHarness.Do(() => { login.Email = "mario.rossi@example.com"; login.Password = "Password1!"; });
-            AppHarness.Run(login.SignInCommand);
-        }
+        internal static void Open(ModuleType type) => AppHarness.Run(AppHarness.Menu.MenuItemSelectedCommand, AppHarness.Menu.MenuItems.First(m => m.Type == type));
 
         internal static bool Shows<T>() => UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<T>().Any()));
 
@@ -44,7 +31,7 @@ namespace BelroVio.Tests
                 var image = Screen.Visible(Screen.CurrentPage).OfType<RequireLogin>().SelectMany(Screen.Visible).OfType<Image>().First();
                 image.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(image);
             });
-            SignIn();
+            AppHarness.SignIn();
         }
 
         static RequestBookingViewModel OpenRequestForm()
@@ -66,7 +53,7 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                CloseLogin();
+                AppHarness.CloseLogin();
                 Open(ModuleType.Bookings);
                 Assert.True(Shows<RequireLogin>());
 
@@ -87,7 +74,7 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                SignIn();
+                AppHarness.SignIn();
                 var form = OpenRequestForm();
                 Assert.IsType<RequestBookingPage>(AppHarness.Page);
                 Assert.Contains("Pacchetto viso", AppHarness.Texts);
@@ -126,7 +113,7 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                CloseLogin();
+                AppHarness.CloseLogin();
                 var form = OpenRequestForm();
                 Assert.True(Shows<RequireLogin>());
                 AppHarness.Do(() => form.Message.Value = "Domani");
@@ -146,7 +133,7 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                CloseLogin();
+                AppHarness.CloseLogin();
                 Open(ModuleType.ExpressBookings);
                 Assert.True(Shows<RequireLogin>());
 

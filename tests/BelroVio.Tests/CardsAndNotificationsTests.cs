@@ -17,14 +17,14 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                CloseLogin();
+                AppHarness.CloseLogin();
                 Open(ModuleType.Cards);
                 var cards = AppHarness.ViewModel<CardsViewModel>();
                 Assert.Equal(new[] { "Carta Oro", "Carta Amici" }, cards.Cards.Select(c => c.Title));
                 Assert.Null(cards.Cards[0].Card);
 
-                AppHarness.Run(Menu.GoLoginCommand);
-                SignIn();
+                AppHarness.Run(AppHarness.Menu.GoLoginCommand);
+                AppHarness.SignIn();
                 Assert.Equal("120", cards.Cards[0].Card.Balance);
 
                 AppHarness.Run(cards.TapCardCommand, cards.Cards[0]);
@@ -49,7 +49,7 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                CloseLogin();
+                AppHarness.CloseLogin();
                 Open(ModuleType.PushNotifications);
                 Assert.True(Shows<RequireLogin>());
 

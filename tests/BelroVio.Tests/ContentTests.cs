@@ -31,16 +31,14 @@ namespace BelroVio.Tests
         /// </summary>
         private static void Open(string module, bool signIn = false)
         {
-            if (AppHarness.Page.BindingContext is LoginViewModel login)
+            if (AppHarness.Page.BindingContext is LoginViewModel)
             {
                 if (signIn)
-                {
-                    login.Email = "mario.rossi@example.com";
-                    login.Password = "Password1!";
-                }
-                AppHarness.Run(signIn ? login.SignInCommand : login.CloseModal);
+                    AppHarness.SignIn();
+                else
+                    AppHarness.CloseLogin();
             }
-            var menu = (MenuViewModel)((MainViewModel)Application.Current.MainPage.BindingContext).MenuViewModel;
+            var menu = AppHarness.Menu;
             AppHarness.Run(menu.MenuItemSelectedCommand, menu.MenuItems.First(m => m.Title == module));
         }
 

@@ -19,7 +19,7 @@ namespace BelroVio.Tests
     {
         private static void Open(string title)
         {
-            var menu = StartTests.Menu;
+            var menu = AppHarness.Menu;
             AppHarness.Run(menu.MenuItemSelectedCommand, menu.MenuItems.First(item => item.Title == title));
         }
 
@@ -28,7 +28,7 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                StartTests.CloseLogin();
+                AppHarness.CloseLogin();
                 Open("Galleria");
                 var gallery = AppHarness.ViewModel<GalleryViewModel>();
                 Assert.Equal(new[] { "301", "302", "303", "304" }, gallery.Images.Select(image => image.Id));
@@ -45,7 +45,7 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                StartTests.CloseLogin();
+                AppHarness.CloseLogin();
                 Open("Contatti");
                 var map = UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<CustomMap>().Single()));
                 Assert.Equal(new[] { "Sede di Milano", "Punto ritiro Porta Romana", "Corner Città Studi" }, map.Pins.Select(pin => pin.Label));
@@ -75,7 +75,7 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                StartTests.CloseLogin();
+                AppHarness.CloseLogin();
                 Open("Chi siamo");
                 Assert.Equal(new[] { "Chi siamo", "BelroVio nasce nel 2010 dalla passione per il benessere. Oggi accogliamo i nostri clienti a Milano e a Torino." }, AppHarness.Texts);
                 Assert.False(string.IsNullOrEmpty(AppHarness.ViewModel<AboutViewModel>().Description));
@@ -87,7 +87,7 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                StartTests.CloseLogin();
+                AppHarness.CloseLogin();
                 Open("Link utili");
                 Assert.Contains("Sito ufficiale", AppHarness.Texts);
                 AppHarness.Tap("Prenota online");
@@ -101,7 +101,7 @@ namespace BelroVio.Tests
                 Assert.NotSame(main, StartTests.Main);
                 Assert.IsType<DashboardPage>(AppHarness.Page);
 
-                var menu = StartTests.Menu;
+                var menu = AppHarness.Menu;
                 AppHarness.Do(() => menu.PickerSelectedStoreIndex = 1);
                 Open("Sito web");
                 Assert.Equal("[Browser] http://127.0.0.1/torino", DeviceLog.Entries.Last());

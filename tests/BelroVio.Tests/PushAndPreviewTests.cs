@@ -24,13 +24,7 @@ namespace BelroVio.Tests
             using (var h = new AppHarness())
             {
                 var playerId = Preferences.Get("PlayerId", null, "onesignal");
-                var login = AppHarness.ViewModel<LoginViewModel>();
-                AppHarness.Do(() =>
-                {
-                    login.Email = "mario.rossi@example.com";
-                    login.Password = "Password1!";
-                });
-                AppHarness.Run(login.SignInCommand);
+                AppHarness.SignIn();
                 Assert.Equal("42", OneSignal.Current.ExternalUserId);
                 lock (h.Backend.State.Sync)
                 {
@@ -39,7 +33,7 @@ namespace BelroVio.Tests
                     Assert.Equal(new[] { playerId }, h.Backend.State.PushTokensByCustomer["42"]);
                 }
 
-                AppHarness.Run(StartTests.Menu.GoLogoutCommand);
+                AppHarness.Run(AppHarness.Menu.GoLogoutCommand);
                 Assert.Equal("", OneSignal.Current.ExternalUserId);
             }
         }
@@ -58,7 +52,7 @@ namespace BelroVio.Tests
                         ["model_type"] = modelType
                     }, appClosed: true);
                     h.Launch();
-                    StartTests.CloseLogin();
+                    AppHarness.CloseLogin();
                 }
 
                 OpenFromPush(7, "802", "App\\Models\\Posts");
@@ -83,7 +77,7 @@ namespace BelroVio.Tests
                     preview.State.AppId = "PREVIEW";
                     preview.State.Application["name"] = "Anteprima";
                 }
-                StartTests.CloseLogin();
+                AppHarness.CloseLogin();
                 AppHarness.Do(() => typeof(App).GetMethod("GoToPreviewSelector", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null));
                 Assert.IsType<PreviewSelectorPage>(AppHarness.Page);
 
@@ -98,9 +92,9 @@ namespace BelroVio.Tests
                 Environment.SetEnvironmentVariable("BELROVIO_CAMERA", "http://127.0.0.1/preview?app_id=PREVIEW");
                 AppHarness.Tap("Scansiona Codice");
                 UiThread.WaitIdle(1500);
-                Assert.Equal("Anteprima", StartTests.Menu.App.Name);
+                Assert.Equal("Anteprima", AppHarness.Menu.App.Name);
                 Assert.Equal("PREVIEW", Variables.AppId);
-                Assert.Equal(new[] { "Home", "Promozioni" }, StartTests.Menu.MenuItems.GetRange(0, 2).ConvertAll(item => item.Title));
+                Assert.Equal(new[] { "Home", "Promozioni" }, AppHarness.Menu.MenuItems.GetRange(0, 2).ConvertAll(item => item.Title));
             }
         }
     }

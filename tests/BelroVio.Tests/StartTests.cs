@@ -19,21 +19,19 @@ namespace BelroVio.Tests
     {
         internal static MainPage Main => (MainPage)UiThread.Invoke(() => Task.FromResult(Application.Current.MainPage));
 
-        internal static MenuViewModel Menu => ((MainViewModel)Main.BindingContext).MenuViewModel;
 
         internal static Page Home => UiThread.Invoke(() => Task.FromResult(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage));
 
         internal static List<string> HomeTexts => UiThread.Invoke(() => Task.FromResult(Screen.Texts(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage)));
 
-        internal static void CloseLogin() => AppHarness.Run(AppHarness.ViewModel<LoginViewModel>().CloseModal);
 
         [Fact]
         public void FirstStartShowsMenuDashboardAndLoginOverThem()
         {
             using (new AppHarness())
             {
-                Assert.Equal(new[] { "Home", "Promozioni", "Servizi", "Offerte" }, Menu.MenuItems.Take(4).Select(item => item.Title));
-                Assert.Equal(14, Menu.MenuItems.Count);
+                Assert.Equal(new[] { "Home", "Promozioni", "Servizi", "Offerte" }, AppHarness.Menu.MenuItems.Take(4).Select(item => item.Title));
+                Assert.Equal(14, AppHarness.Menu.MenuItems.Count);
                 Assert.IsType<LoginPage>(AppHarness.Page);
                 Assert.Equal(new[] { "Promozioni", "Servizi", "Offerte", "Eventi", "Notizie", "Galleria", "Prenotazioni", "Prenotazione rapida", "Carte fedeltà" }, HomeTexts);
             }
@@ -72,7 +70,7 @@ namespace BelroVio.Tests
                 {
                     AppHarness.Run(error.Retry);
                     Assert.IsType<DashboardPage>(Home);
-                    Assert.Equal(14, Menu.MenuItems.Count);
+                    Assert.Equal(14, AppHarness.Menu.MenuItems.Count);
                 }
             }
         }
@@ -82,23 +80,23 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                CloseLogin();
+                AppHarness.CloseLogin();
                 var pages = new[] { "Promotions", "ServiceCategories", "Offers", "Events", "Posts", "Gallery", "Bookings",
                     "ExpressBookingForm", "Cards", "Notifications", "Contacts", "About", "ExternalLinks" };
-                foreach (var (item, page) in Menu.MenuItems.Skip(1).Zip(pages, (item, page) => (item, page)))
+                foreach (var (item, page) in AppHarness.Menu.MenuItems.Skip(1).Zip(pages, (item, page) => (item, page)))
                 {
-                    AppHarness.Run(Menu.MenuItemSelectedCommand, item);
+                    AppHarness.Run(AppHarness.Menu.MenuItemSelectedCommand, item);
                     Assert.Equal(page + "Page", AppHarness.Page.GetType().Name);
-                    AppHarness.Run(Menu.MenuItemSelectedCommand, Menu.MenuItems[0]);
+                    AppHarness.Run(AppHarness.Menu.MenuItemSelectedCommand, AppHarness.Menu.MenuItems[0]);
                     Assert.IsType<DashboardPage>(AppHarness.Page);
                 }
 
                 AppHarness.Tap("Galleria");
                 Assert.Equal("GalleryPage", AppHarness.Page.GetType().Name);
 
-                var menu = Menu;
+                var menu = AppHarness.Menu;
                 AppHarness.Do(() => menu.PickerSelectedStoreIndex = 1);
-                Assert.Equal(new[] { "Home", "Notizie", "Promozioni", "Contatti", "Sito web", "Notifiche" }, Menu.MenuItems.Select(item => item.Title));
+                Assert.Equal(new[] { "Home", "Notizie", "Promozioni", "Contatti", "Sito web", "Notifiche" }, AppHarness.Menu.MenuItems.Select(item => item.Title));
                 Assert.Equal("2", Variables.SelectedStore.Id);
                 Assert.True(((DashboardViewModel)Home.BindingContext).IsWidget);
                 Assert.Equal(new[] { "Le ultime notizie", "Dove siamo" }, HomeTexts);
