@@ -87,18 +87,16 @@ namespace BelroVio.Services.Navigation
         private async Task SetRootPageAsync(Type viewModelType, AppModule appModule, bool hasParameter, object parameter)
         {
             var page = CreatePage(viewModelType, appModule);
+            var wholeScreen = viewModelType.Namespace == typeof(MainViewModel).Namespace;
 
-            if (viewModelType.Namespace != typeof(MainViewModel).Namespace
-                && CurrentApplication.MainPage is MainPage mainPage)
+            if (!wholeScreen && CurrentApplication.MainPage is MainPage mainPage)
             {
                 mainPage.Detail = new CustomNavigationPage(page);
                 mainPage.IsPresented = false;
             }
             else
             {
-                CurrentApplication.MainPage = page is MasterDetailPage || viewModelType.Namespace == typeof(MainViewModel).Namespace
-                    ? page
-                    : new CustomNavigationPage(page);
+                CurrentApplication.MainPage = wholeScreen ? page : new CustomNavigationPage(page);
             }
 
             await InitializeViewModel((ViewModelBase)page.BindingContext, hasParameter, parameter);
