@@ -49,10 +49,13 @@ namespace BelroVio.Tests
         }
 
         [Fact]
-        public void BookingsNeedLoginThenListSortedAndOpenDetail()
+        public void BookingsNeedLoginThenListSortedAndOpenDetailOfTheBookedItem()
         {
-            using (new AppHarness())
+            using (var h = new AppHarness(false))
             {
+                lock (h.Backend.State.Sync)
+                    h.Backend.State.DefaultStore.Module(10)["theme"] = 2;
+                h.Launch();
                 AppHarness.CloseLogin();
                 Open(ModuleType.Bookings);
                 Assert.True(Shows<RequireLogin>());
@@ -63,9 +66,27 @@ namespace BelroVio.Tests
                 Assert.Equal(new[] { "1701", "1702" }, list.Bookings.Select(b => b.Id));
                 Assert.Contains("Massaggio rilassante", AppHarness.Texts);
 
-                AppHarness.Run(list.TapBookingCommand, list.Bookings[1]);
-                Assert.IsType<BookingPage>(AppHarness.Page);
-                Assert.Equal("Prima volta", AppHarness.ViewModel<BookingViewModel>().Booking.Message);
+                foreach (var (index, image, texts) in new[]
+                {
+                    (0, "http://127.0.0.1/img/services/503.jpg", new[] { "Massaggio rilassante", "Massaggio di 50 minuti con oli essenziali",
+                        "Prezzo: " + 60.0.ToString("C2"), "Punti: 60", "IN PROMOZIONE", "Massaggio di 50 minuti con oli essenziali. Un trattamento eseguito da personale qualificato con prodotti selezionati." }),
+                    (1, "http://127.0.0.1/img/promotions/pacchetto-viso.jpg", new[] { "Pacchetto viso", "Pulizia del viso + trattamento anti-age",
+                        "Prezzo: " + 99.0.ToString("C2"), "Punti: 100", "IN PROMOZIONE", "Due trattamenti viso a un prezzo speciale." })
+                })
+                {
+                    Open(ModuleType.Bookings);
+                    list = AppHarness.ViewModel<BookingsViewModel>();
+                    AppHarness.Run(list.TapBookingCommand, list.Bookings[index]);
+                    Assert.IsType<BookingPage>(AppHarness.Page);
+                    Assert.Equal(texts.Append("[PRENOTA]"), AppHarness.Texts);
+                    Assert.Contains(UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<Image>()
+                        .Select(i => (i.Source as UriImageSource)?.Uri.ToString()).ToList())), uri => uri?.StartsWith(image) == true);
+
+                    AppHarness.Tap("PRENOTA");
+                    Assert.IsType<RequestBookingPage>(AppHarness.Page);
+                    Assert.Equal(texts[0], AppHarness.Texts[0]);
+                    AppHarness.Do(() => Application.Current.MainPage.Navigation.PopModalAsync());
+                }
             }
         }
 
@@ -138,8 +159,7 @@ namespace BelroVio.Tests
                 Assert.True(Shows<RequireLogin>());
 
                 SignInFromPrompt();
-                Open(ModuleType.Cards);
-                Open(ModuleType.ExpressBookings);
+                Assert.False(Shows<RequireLogin>());
                 var form = AppHarness.ViewModel<ExpressBookingFormPageViewModel>();
                 Assert.Equal(new[] { "1301", "1302", "1303" }, form.Items.Select(i => i.Id));
                 Assert.Equal(DateTime.Today, form.ExpressBooking.Date);

@@ -22,6 +22,16 @@ namespace BelroVio.ViewModels.Modules.ExpressBookings
         private List<ExpressBookingItem> _items;
         private ExpressBooking _expressBooking;
 
+        public ExpressBookingFormPageViewModel()
+        {
+            MessagingCenter.Subscribe<string>(this, MessengerKeys.LoggedChanged, OnLoggedChanged);
+        }
+
+        private async void OnLoggedChanged(string obj)
+        {
+            await InitializeAsync();
+        }
+
         public ICommand SendExpressBookingCommand => new Command(OnSendExpressBookingCommand);
 
         /// <summary>
