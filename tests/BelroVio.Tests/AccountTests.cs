@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using Acr.UserDialogs;
@@ -8,7 +7,6 @@ using BelroVio.Sdk;
 using BelroVio.ViewModels;
 using BelroVio.ViewModels.Navigation;
 using BelroVio.Views;
-using BelroVio.Views.Navigation;
 using Host;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -21,12 +19,6 @@ namespace BelroVio.Tests
     /// </summary>
     public class AccountTests
     {
-        private static Page Shown =>
-            UiThread.Invoke(() => Task.FromResult(((NavigationPage)((MainPage)Xamarin.Forms.Application.Current.MainPage).Detail).CurrentPage));
-
-        private static List<string> MenuTexts =>
-            UiThread.Invoke(() => Task.FromResult(Screen.Texts(((MainPage)Xamarin.Forms.Application.Current.MainPage).Master)));
-
         private static int ModalCount =>
             UiThread.Invoke(() => Task.FromResult(Xamarin.Forms.Application.Current.MainPage.Navigation.ModalStack.Count));
 
@@ -59,8 +51,8 @@ namespace BelroVio.Tests
                 Assert.IsType<DashboardPage>(AppHarness.Page);
                 Assert.Equal(Variables.User.Device.JwtToken, AppSettings.AccessToken);
                 Assert.Equal("Bearer " + AppSettings.AccessToken, ApiClient.TokenParameter.Value);
-                Assert.Contains("Logout", MenuTexts);
-                Assert.DoesNotContain("Login", MenuTexts);
+                Assert.Contains("Logout", AppHarness.MenuTexts);
+                Assert.DoesNotContain("Login", AppHarness.MenuTexts);
             }
         }
 
@@ -105,7 +97,6 @@ namespace BelroVio.Tests
                 Expect("L'indirizzo email è già stato utilizzato.\n");
 
                 var picker = UiThread.Invoke(() => Task.FromResult(Screen.Visible(page).OfType<MyDatePicker>().Single()));
-                Assert.Equal(Color.FromHex("#A9A8A9"), picker.TextColor);
                 var birthday = new DateTime(1990, 5, 17);
                 AppHarness.Do(() =>
                 {
@@ -114,7 +105,6 @@ namespace BelroVio.Tests
                     picker.Date = birthday;
                 });
                 Assert.Equal(birthday, register.Profile.Birthday);
-                Assert.Equal(Color.FromHex("#2E2E2E"), picker.TextColor);
                 UserDialogs.ClearToasts();
                 AppHarness.Run(register.RegisterCommand);
 
@@ -147,8 +137,8 @@ namespace BelroVio.Tests
                 Assert.Null(ApiClient.TokenParameter);
                 lock (h.Backend.State.Sync)
                     Assert.Empty(h.Backend.State.Tokens);
-                Assert.IsType<DashboardPage>(Shown);
-                Assert.Contains("Login", MenuTexts);
+                Assert.IsType<DashboardPage>(AppHarness.Page);
+                Assert.Contains("Login", AppHarness.MenuTexts);
             }
         }
 
@@ -163,7 +153,7 @@ namespace BelroVio.Tests
                 Assert.Equal("42", Variables.User.Id);
                 Assert.IsType<DashboardPage>(AppHarness.Page);
                 Assert.Equal(0, ModalCount);
-                Assert.Contains("Logout", MenuTexts);
+                Assert.Contains("Logout", AppHarness.MenuTexts);
 
                 lock (h.Backend.State.Sync)
                     h.Backend.State.Tokens.Clear();

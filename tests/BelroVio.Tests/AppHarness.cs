@@ -9,6 +9,7 @@ using BelroVio;
 using BelroVio.Sdk;
 using BelroVio.ViewModels;
 using BelroVio.ViewModels.Navigation;
+using BelroVio.Views.Navigation;
 using Host;
 using Xamarin.Essentials;
 using Xamarin.Forms;
@@ -72,6 +73,22 @@ namespace BelroVio.Tests
 
         public static MenuViewModel Menu =>
             UiThread.Invoke(() => Task.FromResult(((MainViewModel)Application.Current.MainPage.BindingContext).MenuViewModel));
+
+        public static MainPage Main => (MainPage)UiThread.Invoke(() => Task.FromResult(Application.Current.MainPage));
+
+        public static List<string> MenuTexts =>
+            UiThread.Invoke(() => Task.FromResult(Screen.Texts(((MainPage)Application.Current.MainPage).Master)));
+
+        /// <summary>
+        /// The first page of the main page's detail: the dashboard, or the module opened from the menu.
+        /// </summary>
+        public static Page Home =>
+            UiThread.Invoke(() => Task.FromResult(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage));
+
+        /// <summary>
+        /// Opens the menu item with the given title, as a customer taps it.
+        /// </summary>
+        public static void Open(string title) => Run(Menu.MenuItemSelectedCommand, Menu.MenuItems.First(item => item.Title == title));
 
         public static void CloseLogin() => Run(ViewModel<LoginViewModel>().CloseModal);
 

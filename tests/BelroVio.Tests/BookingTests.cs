@@ -4,7 +4,6 @@ using System.Threading.Tasks;
 using Acr.UserDialogs;
 using Backend;
 using BelroVio.Components;
-using BelroVio.Sdk.Models.Enums;
 using BelroVio.ViewModels;
 using BelroVio.ViewModels.Modules.Bookings;
 using BelroVio.ViewModels.Modules.ExpressBookings;
@@ -19,8 +18,6 @@ namespace BelroVio.Tests
 {
     public class BookingTests
     {
-        internal static void Open(ModuleType type) => AppHarness.Run(AppHarness.Menu.MenuItemSelectedCommand, AppHarness.Menu.MenuItems.First(m => m.Type == type));
-
         internal static bool Shows<T>() => UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<T>().Any()));
 
         /// <summary>Taps the login prompt of the current page, then signs in on the login it opens.</summary>
@@ -36,7 +33,7 @@ namespace BelroVio.Tests
 
         static RequestBookingViewModel OpenRequestForm()
         {
-            Open(ModuleType.Promotions);
+            AppHarness.Open("Promozioni");
             AppHarness.Run(AppHarness.ViewModel<PromotionsViewModel>().TapPromotionCommand, AppHarness.ViewModel<PromotionsViewModel>().Promotions.First(p => p.Id == "601"));
             AppHarness.Run(AppHarness.ViewModel<PromotionViewModel>().RequestBookingCommand);
             return AppHarness.ViewModel<RequestBookingViewModel>();
@@ -57,7 +54,7 @@ namespace BelroVio.Tests
                     h.Backend.State.DefaultStore.Module(10)["theme"] = 2;
                 h.Launch();
                 AppHarness.CloseLogin();
-                Open(ModuleType.Bookings);
+                AppHarness.Open("Prenotazioni");
                 Assert.True(Shows<RequireLogin>());
 
                 SignInFromPrompt();
@@ -74,7 +71,7 @@ namespace BelroVio.Tests
                         "Prezzo: " + 99.0.ToString("C2"), "Punti: 100", "IN PROMOZIONE", "Due trattamenti viso a un prezzo speciale." })
                 })
                 {
-                    Open(ModuleType.Bookings);
+                    AppHarness.Open("Prenotazioni");
                     list = AppHarness.ViewModel<BookingsViewModel>();
                     AppHarness.Run(list.TapBookingCommand, list.Bookings[index]);
                     Assert.IsType<BookingPage>(AppHarness.Page);
@@ -123,7 +120,7 @@ namespace BelroVio.Tests
                 Assert.Contains("Prenotazione effettuata con successo", UserDialogs.Toasts);
                 Assert.IsType<Views.Modules.Promotions.PromotionPage>(AppHarness.Page);
 
-                Open(ModuleType.Bookings);
+                AppHarness.Open("Prenotazioni");
                 var booking = AppHarness.ViewModel<BookingsViewModel>().Bookings.Last();
                 Assert.Equal(("Pacchetto viso", new DateTime(2027, 5, 8, 14, 30, 0), "Sabato mattina"), (booking.Title, booking.From, booking.Message));
             }
@@ -155,7 +152,7 @@ namespace BelroVio.Tests
             using (var h = new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open(ModuleType.ExpressBookings);
+                AppHarness.Open("Prenotazione rapida");
                 Assert.True(Shows<RequireLogin>());
 
                 SignInFromPrompt();

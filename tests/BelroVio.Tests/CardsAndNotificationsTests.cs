@@ -1,6 +1,5 @@
 using System.Linq;
 using BelroVio.Components;
-using BelroVio.Sdk.Models.Enums;
 using BelroVio.ViewModels.Modules.Cards;
 using BelroVio.ViewModels.Modules.Notifications;
 using BelroVio.Views.Modules.Cards;
@@ -18,7 +17,7 @@ namespace BelroVio.Tests
             using (new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open(ModuleType.Cards);
+                AppHarness.Open("Carte fedeltà");
                 var cards = AppHarness.ViewModel<CardsViewModel>();
                 Assert.Equal(new[] { "Carta Oro", "Carta Amici" }, cards.Cards.Select(c => c.Title));
                 Assert.Null(cards.Cards[0].Card);
@@ -36,7 +35,7 @@ namespace BelroVio.Tests
                 Assert.Contains("120", AppHarness.Texts);
                 Assert.False(Shows<RequireCard>());
 
-                Open(ModuleType.Cards);
+                AppHarness.Open("Carte fedeltà");
                 cards = AppHarness.ViewModel<CardsViewModel>();
                 AppHarness.Run(cards.TapCardCommand, cards.Cards[1]);
                 Assert.Equal("Carta Amici", AppHarness.ViewModel<CardViewModel>().Title);
@@ -50,7 +49,7 @@ namespace BelroVio.Tests
             using (var h = new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open(ModuleType.PushNotifications);
+                AppHarness.Open("Notifiche");
                 Assert.True(Shows<RequireLogin>());
 
                 SignInFromPrompt();

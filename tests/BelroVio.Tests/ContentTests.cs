@@ -25,23 +25,6 @@ namespace BelroVio.Tests
     /// </summary>
     public class ContentTests
     {
-        /// <summary>
-        /// Signs in on the first start's login modal (or just closes it), then opens the module
-        /// from the menu.
-        /// </summary>
-        private static void Open(string module, bool signIn = false)
-        {
-            if (AppHarness.Page.BindingContext is LoginViewModel)
-            {
-                if (signIn)
-                    AppHarness.SignIn();
-                else
-                    AppHarness.CloseLogin();
-            }
-            var menu = AppHarness.Menu;
-            AppHarness.Run(menu.MenuItemSelectedCommand, menu.MenuItems.First(m => m.Title == module));
-        }
-
         private static void Shared(string title) =>
             Assert.Contains(DeviceLog.Entries, e => e.StartsWith($"[Share] title=\"{title}\""));
 
@@ -50,19 +33,20 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                Open("Servizi", signIn: true);
+                AppHarness.SignIn();
+                AppHarness.Open("Servizi");
                 Assert.IsType<ServiceCategoriesPage>(AppHarness.Page);
                 Assert.Contains("Trattamenti corpo", AppHarness.Texts);
                 Assert.Contains("Consulenza gratuita", AppHarness.Texts);
 
                 AppHarness.Tap("Consulenza gratuita");
                 Assert.Contains("Prezzo: Gratis", AppHarness.Texts);
-                Open("Servizi");
+                AppHarness.Open("Servizi");
                 AppHarness.Tap("Percorso benessere su misura");
                 Assert.Contains("Prezzo: A Richiesta", AppHarness.Texts);
                 Assert.Contains("Punti: 150", AppHarness.Texts);
 
-                Open("Servizi");
+                AppHarness.Open("Servizi");
                 AppHarness.Tap("Trattamenti viso");
                 Assert.IsType<ServicesPage>(AppHarness.Page);
                 Assert.Contains("Trattamento anti-age", AppHarness.Texts);
@@ -85,11 +69,12 @@ namespace BelroVio.Tests
         }
 
         [Fact]
-        public void PromotionsListDetailShareAndBooking()
+        public void PromotionsListDetailAndShare()
         {
             using (new AppHarness())
             {
-                Open("Promozioni", signIn: true);
+                AppHarness.CloseLogin();
+                AppHarness.Open("Promozioni");
                 Assert.IsType<PromotionsPage>(AppHarness.Page);
                 Assert.Contains("Massaggio di coppia", AppHarness.Texts);
                 AppHarness.Tap("Pacchetto viso");
@@ -101,9 +86,6 @@ namespace BelroVio.Tests
                 Assert.Contains("Punti: 100", texts);
                 AppHarness.Tap("Condividi");
                 Shared("Pacchetto viso");
-                AppHarness.Tap("PRENOTA");
-                Assert.IsType<RequestBookingPage>(AppHarness.Page);
-                Assert.Equal("601", AppHarness.ViewModel<RequestBookingViewModel>().Bookable.Id);
             }
         }
 
@@ -120,7 +102,8 @@ namespace BelroVio.Tests
                         promotion[key] = false;
                 }
                 h.Launch();
-                Open("Promozioni", signIn: true);
+                AppHarness.CloseLogin();
+                AppHarness.Open("Promozioni");
                 AppHarness.Tap("Massaggio di coppia");
                 Assert.Equal(new[] { "Massaggio di coppia", "Dal 01-02-2027", "Al 31-03-2027" }, AppHarness.Texts.Take(3));
                 Assert.Equal(new[] { "Regala un momento di relax a chi ami.", "[Condividi]" }, AppHarness.Texts.Skip(3));
@@ -135,7 +118,8 @@ namespace BelroVio.Tests
                 lock (h.Backend.State.Sync)
                     h.Backend.State.DefaultStore.Module(7)["theme"] = 1;
                 h.Launch();
-                Open("Notizie");
+                AppHarness.CloseLogin();
+                AppHarness.Open("Notizie");
                 var rows = UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<RepeatableWrapLayout>().Single().Children
                     .Select(row => Grid.GetColumn(((Grid)row).Children.OfType<Image>().Single())).ToList()));
                 Assert.Equal(new[] { 1, 0 }, rows);
@@ -147,7 +131,8 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                Open("Offerte");
+                AppHarness.CloseLogin();
+                AppHarness.Open("Offerte");
                 Assert.IsType<OffersPage>(AppHarness.Page);
                 Assert.Contains("Happy hour benessere", AppHarness.Texts);
                 AppHarness.Tap("Sconto di primavera");
@@ -166,7 +151,8 @@ namespace BelroVio.Tests
         {
             using (new AppHarness())
             {
-                Open("Notizie");
+                AppHarness.CloseLogin();
+                AppHarness.Open("Notizie");
                 Assert.IsType<PostsPage>(AppHarness.Page);
                 Assert.Contains("Consigli per la pelle in inverno", AppHarness.Texts);
                 AppHarness.Tap("Apre la nuova area relax");
@@ -182,7 +168,8 @@ namespace BelroVio.Tests
         {
             using (var h = new AppHarness())
             {
-                Open("Eventi", signIn: true);
+                AppHarness.SignIn();
+                AppHarness.Open("Eventi");
                 Assert.IsType<EventsPage>(AppHarness.Page);
                 Assert.Contains("Open day", AppHarness.Texts);
                 AppHarness.Tap("Serata benessere");

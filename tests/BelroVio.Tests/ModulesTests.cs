@@ -17,19 +17,13 @@ namespace BelroVio.Tests
     /// </summary>
     public class ModulesTests
     {
-        private static void Open(string title)
-        {
-            var menu = AppHarness.Menu;
-            AppHarness.Run(menu.MenuItemSelectedCommand, menu.MenuItems.First(item => item.Title == title));
-        }
-
         [Fact]
         public void GalleryShowsImagesAndOpensThePhotoBrowserAtTheTappedOne()
         {
             using (new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open("Galleria");
+                AppHarness.Open("Galleria");
                 var gallery = AppHarness.ViewModel<GalleryViewModel>();
                 Assert.Equal(new[] { "301", "302", "303", "304" }, gallery.Images.Select(image => image.Id));
 
@@ -46,7 +40,7 @@ namespace BelroVio.Tests
             using (new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open("Contatti");
+                AppHarness.Open("Contatti");
                 var map = UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<CustomMap>().Single()));
                 Assert.Equal(new[] { "Sede di Milano", "Punto ritiro Porta Romana", "Corner Città Studi" }, map.Pins.Select(pin => pin.Label));
                 Assert.Equal(45.4642, map.LastCameraUpdate.Position.Latitude);
@@ -76,7 +70,7 @@ namespace BelroVio.Tests
             using (new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open("Chi siamo");
+                AppHarness.Open("Chi siamo");
                 Assert.Equal(new[] { "Chi siamo", "BelroVio nasce nel 2010 dalla passione per il benessere. Oggi accogliamo i nostri clienti a Milano e a Torino." }, AppHarness.Texts);
                 Assert.False(string.IsNullOrEmpty(AppHarness.ViewModel<AboutViewModel>().Description));
             }
@@ -88,23 +82,24 @@ namespace BelroVio.Tests
             using (var h = new AppHarness())
             {
                 AppHarness.CloseLogin();
-                Open("Link utili");
+                AppHarness.Open("Link utili");
                 Assert.Contains("Sito ufficiale", AppHarness.Texts);
                 AppHarness.Tap("Prenota online");
                 Assert.Equal(new[] { "[Browser] http://127.0.0.1/prenota" }, DeviceLog.Entries);
 
+                var links = h.Backend.State.Store("1").ExternalLinks;
                 lock (h.Backend.State.Sync)
-                    h.Backend.State.Store("1").ExternalLinks.Clear();
-                Open("Home");
-                var main = StartTests.Main;
-                Open("Link utili");
-                Assert.NotSame(main, StartTests.Main);
+                    links.RemoveAt(1);
+                AppHarness.Open("Home");
+                AppHarness.Open("Link utili");
+                Assert.Equal("[Browser] http://127.0.0.1/sito", DeviceLog.Entries.Last());
                 Assert.IsType<DashboardPage>(AppHarness.Page);
 
-                var menu = AppHarness.Menu;
-                AppHarness.Do(() => menu.PickerSelectedStoreIndex = 1);
-                Open("Sito web");
-                Assert.Equal("[Browser] http://127.0.0.1/torino", DeviceLog.Entries.Last());
+                lock (h.Backend.State.Sync)
+                    links.Clear();
+                var main = AppHarness.Main;
+                AppHarness.Open("Link utili");
+                Assert.NotSame(main, AppHarness.Main);
                 Assert.IsType<DashboardPage>(AppHarness.Page);
             }
         }

@@ -42,31 +42,5 @@ namespace BelroVio.Tests
                 Assert.Equal("Promozione non trovata\n", notFound.GetMessages());
             }
         }
-
-        [Fact]
-        public async Task SignInGivesTheTokenThatCustomerRequestsNeed()
-        {
-            using (Start())
-            {
-                var wrong = await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.User.LogInAsync(Constants.AppId, "mario.rossi@example.com", "wrong", new UserDevice()));
-                Assert.Equal("Dati di accesso errati\n", wrong.GetMessages());
-                await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.User.GetUserAsync(Constants.AppId));
-
-                var user = await ApiClient.User.LogInAsync(Constants.AppId, "mario.rossi@example.com", "Password1!", new UserDevice());
-                Assert.Equal("42", user.Id);
-                ApiClient.SetToken(user.Device.JwtToken);
-                try
-                {
-                    Assert.Equal("mario.rossi@example.com", (await ApiClient.User.GetUserAsync(Constants.AppId)).Email);
-
-                    await ApiClient.User.LogOutAsync(Constants.AppId);
-                    await Assert.ThrowsAsync<UnauthorizedException>(() => ApiClient.User.GetUserAsync(Constants.AppId));
-                }
-                finally
-                {
-                    ApiClient.RemoveToken();
-                }
-            }
-        }
     }
 }

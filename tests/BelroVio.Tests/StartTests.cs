@@ -17,13 +17,14 @@ namespace BelroVio.Tests
 {
     public class StartTests
     {
-        internal static MainPage Main => (MainPage)UiThread.Invoke(() => Task.FromResult(Application.Current.MainPage));
-
-
-        internal static Page Home => UiThread.Invoke(() => Task.FromResult(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage));
-
-        internal static List<string> HomeTexts => UiThread.Invoke(() => Task.FromResult(Screen.Texts(((NavigationPage)((MainPage)Application.Current.MainPage).Detail).RootPage)));
-
+        private static List<string> HomeTexts
+        {
+            get
+            {
+                var home = AppHarness.Home;
+                return UiThread.Invoke(() => Task.FromResult(Screen.Texts(home)));
+            }
+        }
 
         [Fact]
         public void FirstStartShowsMenuDashboardAndLoginOverThem()
@@ -69,7 +70,7 @@ namespace BelroVio.Tests
                 using (BackendServer.Start("http://127.0.0.1:" + port))
                 {
                     AppHarness.Run(error.Retry);
-                    Assert.IsType<DashboardPage>(Home);
+                    Assert.IsType<DashboardPage>(AppHarness.Home);
                     Assert.Equal(14, AppHarness.Menu.MenuItems.Count);
                 }
             }
@@ -98,7 +99,7 @@ namespace BelroVio.Tests
                 AppHarness.Do(() => menu.PickerSelectedStoreIndex = 1);
                 Assert.Equal(new[] { "Home", "Notizie", "Promozioni", "Contatti", "Sito web", "Notifiche" }, AppHarness.Menu.MenuItems.Select(item => item.Title));
                 Assert.Equal("2", Variables.SelectedStore.Id);
-                Assert.True(((DashboardViewModel)Home.BindingContext).IsWidget);
+                Assert.True(((DashboardViewModel)AppHarness.Home.BindingContext).IsWidget);
                 Assert.Equal(new[] { "Le ultime notizie", "Dove siamo" }, HomeTexts);
             }
         }

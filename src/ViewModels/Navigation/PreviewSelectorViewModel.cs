@@ -70,8 +70,8 @@ namespace BelroVio.ViewModels.Navigation
                     var host = url.Host;
                     var protocol = url.Scheme;
 
-                    // This path returns with IsBusy still true, since the reset happens only on
-                    // the fallback path.
+                    // IsBusy stays true: the caller resets it when the code lacks a part, and
+                    // otherwise the app restarts.
                     return new NewApp(appId, host, protocol);
                 }
             }

@@ -1,14 +1,17 @@
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 
 namespace BelroVio.Components.Modules.ExpressBookings
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RequestBoard : ContentView
-	{
-		public RequestBoard ()
-		{
-			// Bindings resolve against an inherited BindingContext exposing DateFrom, TimeFrom,
-			// Message.
-			InitializeComponent ();
-		}
-	}
+    {
+        /// <summary>
+        /// The inherited BindingContext must expose ExpressBooking (Date, Message) and Items.
+        /// </summary>
+        public RequestBoard()
+        {
+            InitializeComponent();
+        }
+    }
 }

@@ -33,7 +33,7 @@ namespace BelroVio.Views.Modules.Offers
 
             (sender as ListView).SelectedItem = null;
 
-            // The tapped item is assumed to be an Offer, and a non-Offer item throws here.
+            // The command takes the tapped item as an Offer.
             model.TapOfferCommand.Execute(e.Item);
         }
     }

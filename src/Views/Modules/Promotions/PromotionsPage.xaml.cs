@@ -23,6 +23,9 @@ namespace BelroVio.Views.Modules.Promotions
         /// </summary>
         public PromotionsPage()
         {
+            // Set in the constructor so it applies before the page is pushed.
+            NavigationPage.SetHasNavigationBar(this, false);
+
             // Must run first; XAML-named elements are null until it returns.
             InitializeComponent();
 

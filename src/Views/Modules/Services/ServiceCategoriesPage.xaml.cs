@@ -23,12 +23,13 @@ namespace BelroVio.Views.Modules.Services
     public partial class ServiceCategoriesPage : ContentPage
     {
         /// <summary>
-        /// The page has no XAML file: InitializeComponent below builds in code what its XAML
-        /// would, with the item templates made by the builders further down.
+        /// Code-behind for the page; layout and bindings come from InitializeComponent below, which
+        /// builds in code what a XAML file would (the page has none), with the item templates made
+        /// by the builders further down.
         /// </summary>
         public ServiceCategoriesPage()
         {
-            // Builds the page's resources and layout.
+            // Loads the layout; named elements are null until this runs.
             InitializeComponent();
         }
 
