@@ -1,4 +1,4 @@
-// Stand-in for the app's REST backend: the routes of shared/notes/api-contract.md and what they do.
+// Stand-in for the app's REST backend: the routes the app's SDK calls (src/Sdk/Repositories) and what they do.
 using System.Net;
 using System.Text.Json.Nodes;
 using System.Text.RegularExpressions;
@@ -24,7 +24,7 @@ namespace Backend
 
             a.MapPost("login", (HttpContext c) => Run(c, state, call => Login(state, call, R(c, "appId"))));
             a.MapPost("register", (HttpContext c) => Run(c, state, call => Register(state, call, R(c, "appId"))));
-            a.MapMethods("logout", new[] { "POST", "GET", "DELETE" }, (HttpContext c) => Run(c, state, call => Logout(state, call)));
+            a.MapPost("logout", (HttpContext c) => Run(c, state, call => Logout(state, call)));
             a.MapGet("user", (HttpContext c) => Run(c, state, call => User(state, call, R(c, "appId"))));
 
             var s = a.MapGroup("stores/{storeId}");
@@ -36,8 +36,6 @@ namespace Backend
             // Services
             s.MapGet("cat_services", (HttpContext c) => Run(c, state, call => WithStore(state, c, st => ServiceCategoriesOf(st))));
             s.MapGet("cat_services/{id}", (HttpContext c) => Run(c, state, call => WithStore(state, c, st => ServiceCategory(st, R(c, "id")))));
-            s.MapGet("services", (HttpContext c) => Run(c, state, call => WithStore(state, c, st =>
-                st.Services == null ? NoModule() : Wire.Ok(Wrapper(st, Services, st.Services.OfType<JsonObject>().Select(x => ServiceOut(st, x)))))));
             s.MapGet("services/{id}", (HttpContext c) => Run(c, state, call => WithStore(state, c, st =>
                 StoreData.FindById(st.Services, R(c, "id")) is { } x ? Wire.Ok(ServiceOut(st, x)) : Wire.NotFound("Servizio non trovato"))));
 
@@ -62,14 +60,12 @@ namespace Backend
                 StoreData.FindById(st.Events, R(c, "id")) is { } x ? Wire.Ok(EventOut(x, call.Customer)) : Wire.NotFound("Evento non trovato"))));
             s.MapPost("events/{id}/subscribe", (HttpContext c) => Run(c, state, call => WithStore(state, c, st => Subscribe(st, call, R(c, "id"), true))));
             s.MapPost("events/{id}/unsubscribe", (HttpContext c) => Run(c, state, call => WithStore(state, c, st => Subscribe(st, call, R(c, "id"), false))));
-            s.MapDelete("events/{id}/subscribe", (HttpContext c) => Run(c, state, call => WithStore(state, c, st => Subscribe(st, call, R(c, "id"), false))));
 
             // Contacts, about, external links
             s.MapGet("contacts", (HttpContext c) => Run(c, state, call => WithStore(state, c, st =>
                 st.Contacts == null ? NoModule() : Wire.Ok(WrapperItem(st, Contacts, Wire.Clean(st.Contacts))))));
-            foreach (var path in new[] { "aboutus", "abouts" })
-                s.MapGet(path, (HttpContext c) => Run(c, state, call => WithStore(state, c, st =>
-                    st.About == null ? NoModule() : Wire.Ok(WrapperItem(st, Aboutus, Wire.Clean(st.About))))));
+            s.MapGet("aboutus", (HttpContext c) => Run(c, state, call => WithStore(state, c, st =>
+                st.About == null ? NoModule() : Wire.Ok(WrapperItem(st, Aboutus, Wire.Clean(st.About))))));
             s.MapGet("externalLinks", (HttpContext c) => Run(c, state, call => WithStore(state, c, st =>
                 st.ExternalLinks == null ? NoModule() : Wire.Ok(Wrapper(st, ExternalLinks, st.ExternalLinks.OfType<JsonObject>().Select(Wire.Clean))))));
 
@@ -261,26 +257,20 @@ namespace Backend
             return o;
         }
 
-        /// <summary>"service" or "promotion" from a model_type such as App\Models\Service (null when unknown).</summary>
+        /// <summary>The model_type's class name in lower case, e.g. "service" from App\Models\Service (null when missing).</summary>
         private static string Kind(string modelType)
         {
             if (string.IsNullOrEmpty(modelType)) return null;
-            var name = modelType.Substring(modelType.LastIndexOfAny(new[] { '\\', '/', '.' }) + 1).ToLowerInvariant();
-            return name switch
-            {
-                "service" or "services" => "service",
-                "promotion" or "promotions" => "promotion",
-                _ => name,
-            };
+            return modelType.Substring(modelType.LastIndexOf('\\') + 1).ToLowerInvariant();
         }
 
         private static (string kind, JsonObject item)? FindBookable(StoreData st, string modelType, string id)
         {
             if (string.IsNullOrEmpty(id)) return null;
             var kind = Kind(modelType);
-            if (kind == null || kind == "service")
+            if (kind == "service")
                 if (StoreData.FindById(st.Services, id) is { } s) return ("service", s);
-            if (kind == null || kind == "promotion")
+            if (kind == "promotion")
                 if (StoreData.FindById(st.Promotions, id) is { } p) return ("promotion", p);
             return null;
         }
@@ -387,9 +377,8 @@ namespace Backend
             else if (!Wire.TryParseDate(fromText, out from))
                 Wire.AddError(errors, "from", "La data non è valida.");
 
-            var bookableObj = body["bookable"] as JsonObject;
-            var bookableId = Wire.Str(body["bookable_id"]) ?? Wire.Str(bookableObj?["id"]);
-            var bookableType = Wire.Str(body["bookable_type"]) ?? Wire.Str(bookableObj?["model_type"]);
+            var bookableId = Wire.Str(body["bookable_id"]);
+            var bookableType = Wire.Str(body["bookable_type"]);
             (string kind, JsonObject item)? bookable = null;
             if (string.IsNullOrWhiteSpace(bookableId))
                 Wire.AddError(errors, "bookable_id", "Il servizio da prenotare è obbligatorio.");
@@ -399,8 +388,6 @@ namespace Backend
                 Wire.AddError(errors, "bookable_id", "Il servizio selezionato non è prenotabile.");
 
             DateTime to = from.AddHours(1);
-            var toText = Wire.Str(body["to"]);
-            if (errors.Count == 0 && !string.IsNullOrWhiteSpace(toText) && Wire.TryParseDate(toText, out var t) && t >= from) to = t;
 
             if (errors.Count > 0) return Wire.Invalid(errors);
 
@@ -444,16 +431,9 @@ namespace Backend
                 Wire.AddError(errors, "date", "La data non è valida.");
 
             var ids = new List<string>();
-            switch (body["items"])
-            {
-                case JsonArray arr:
-                    foreach (var x in arr)
-                        ids.Add(x is JsonObject xo ? Wire.Str(xo["id"]) : Wire.Str(x));
-                    break;
-                case JsonValue v:
-                    ids.AddRange((Wire.Str(v) ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries));
-                    break;
-            }
+            if (body["items"] is JsonArray arr)
+                foreach (var x in arr)
+                    ids.Add(Wire.Str(x));
             var items = ids.Where(i => i != null).Distinct().Select(i => StoreData.FindById(st.ExpressBookingItems, i)).Where(i => i != null).ToList();
             if (items.Count == 0)
                 Wire.AddError(errors, "items", "Seleziona almeno un elemento.");
@@ -470,7 +450,6 @@ namespace Backend
                 Message = message,
                 ItemIds = items.Select(i => Wire.Str(i["id"])).ToList(),
                 ItemTitles = items.Select(i => Wire.Str(i["title"])).ToList(),
-                CreatedAt = DateTime.Now,
             };
             state.ExpressBookings.Add(record);
 
@@ -533,9 +512,9 @@ namespace Backend
                 copy.Remove("jwt_token");
                 customer.Device = copy;
                 var pt = Wire.Str(device["push_token"]);
-                if (!string.IsNullOrWhiteSpace(pt)) state.RecordPushToken(pt.Trim(), null, customer);
+                if (!string.IsNullOrWhiteSpace(pt)) state.RecordPushToken(pt.Trim(), customer);
             }
-            if (call.PushToken != null) state.RecordPushToken(call.PushToken, null, customer);
+            if (call.PushToken != null) state.RecordPushToken(call.PushToken, customer);
         }
 
         private static IResult Login(BackendState state, Call call, string appId)
@@ -563,8 +542,8 @@ namespace Backend
             var profileIn = body["profile"] as JsonObject ?? new JsonObject();
             var email = Wire.Str(body["email"])?.Trim();
             var password = Wire.Str(body["password"]);
-            var firstName = (Wire.Str(profileIn["first_name"]) ?? Wire.Str(body["first_name"]))?.Trim();
-            var lastName = (Wire.Str(profileIn["last_name"]) ?? Wire.Str(body["last_name"]))?.Trim();
+            var firstName = Wire.Str(profileIn["first_name"])?.Trim();
+            var lastName = Wire.Str(profileIn["last_name"])?.Trim();
             var errors = new Dictionary<string, List<string>>();
 
             if (string.IsNullOrEmpty(email)) Wire.AddError(errors, "email", "Il campo email è obbligatorio.");
@@ -577,20 +556,12 @@ namespace Backend
             if (string.IsNullOrEmpty(firstName)) Wire.AddError(errors, "first_name", "Il campo nome è obbligatorio.");
             if (string.IsNullOrEmpty(lastName)) Wire.AddError(errors, "last_name", "Il campo cognome è obbligatorio.");
 
-            // Privacy consents: [{"id":"1","value":true}, ...] (a false value may be left out), or {"1": true}.
+            // Privacy consents: [{"id":"1","value":true}, ...].
             var accepted = new HashSet<string>(StringComparer.Ordinal);
-            var privIn = body["privacies"] ?? body["privacy"];
-            if (privIn is JsonArray pa)
+            if (body["privacies"] is JsonArray pa)
             {
-                foreach (var p in pa)
-                {
-                    if (p is JsonObject po) { if (Wire.Bool(po["value"])) accepted.Add(Wire.Str(po["id"])); }
-                    else if (Wire.Str(p) is { } pid) accepted.Add(pid);
-                }
-            }
-            else if (privIn is JsonObject pobj)
-            {
-                foreach (var kv in pobj) if (Wire.Bool(kv.Value)) accepted.Add(kv.Key);
+                foreach (var po in pa.OfType<JsonObject>())
+                    if (Wire.Bool(po["value"])) accepted.Add(Wire.Str(po["id"]));
             }
             foreach (var p in (state.Application["privacy"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
             {
@@ -605,7 +576,7 @@ namespace Backend
                 ["model_type"] = "App\\Models\\Profile",
                 ["first_name"] = firstName,
                 ["last_name"] = lastName,
-                ["gender"] = Gender(profileIn["gender"] ?? body["gender"]),
+                ["gender"] = Gender(profileIn["gender"]),
             };
             var birthdayText = Wire.Str(profileIn["birthday"]);
             if (birthdayText != null && Wire.TryParseDate(birthdayText, out var birthday)) profile["birthday"] = Wire.FormatDate(birthday);
@@ -620,26 +591,17 @@ namespace Backend
                 Language = call.Language ?? "it-IT",
             };
             profile["id"] = "profile-" + customer.Id;
-            foreach (var a in accepted) customer.AcceptedPrivacies.Add(a);
             state.Customers.Add(customer);
             TakeDevice(state, customer, call);
             var token = state.IssueToken(customer);
             return Wire.Ok(UserJson(state, customer, token), 201);
         }
 
-        /// <summary>"M"/"F"/"O"/"U" from a letter, a name (any case) or a char code (77, 70, 79, 85).</summary>
+        /// <summary>"M"/"F"/"O" as sent; anything else (or nothing) is "U".</summary>
         private static string Gender(JsonNode node)
         {
-            var s = Wire.Str(node)?.Trim();
-            if (string.IsNullOrEmpty(s)) return "U";
-            if (int.TryParse(s, out var code) && code > 0 && code < 128) s = ((char)code).ToString();
-            switch (s.ToUpperInvariant())
-            {
-                case "M": case "MALE": case "MASCHIO": case "UOMO": return "M";
-                case "F": case "FEMALE": case "FEMMINA": case "DONNA": return "F";
-                case "O": case "OTHER": case "ALTRO": return "O";
-                default: return "U";
-            }
+            var s = Wire.Str(node);
+            return s == "M" || s == "F" || s == "O" ? s : "U";
         }
 
         private static IResult Logout(BackendState state, Call call)

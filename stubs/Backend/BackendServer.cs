@@ -2,10 +2,8 @@
 using System.Text;
 using System.Text.Json;
 using System.Text.Json.Nodes;
-using System.Text.RegularExpressions;
 using Microsoft.AspNetCore.Hosting.Server;
 using Microsoft.AspNetCore.Hosting.Server.Features;
-using Microsoft.AspNetCore.WebUtilities;
 
 namespace Backend
 {
@@ -86,16 +84,7 @@ namespace Backend
                 }
             });
 
-            // 2. Accept a doubled slash anywhere in the path.
-            app.Use((ctx, next) =>
-            {
-                var path = ctx.Request.Path.Value;
-                if (path != null && path.Contains("//"))
-                    ctx.Request.Path = new PathString(Regex.Replace(path, "/{2,}", "/"));
-                return next();
-            });
-
-            // 3. Read the body once, find the token, language and push token, record the request.
+            // 2. Read the body once, find the token, language and push token, record the request.
             app.Use(async (ctx, next) =>
             {
                 var call = await ReadCallAsync(ctx, state);
@@ -103,13 +92,11 @@ namespace Backend
                 await next();
                 var record = new RequestRecord
                 {
-                    Time = DateTime.Now,
                     Method = ctx.Request.Method,
                     Path = ctx.Request.Path.Value,
                     Query = ctx.Request.QueryString.Value,
                     Token = call.Token,
                     CustomerId = call.Customer?.Id,
-                    Language = call.Language,
                     PushToken = call.PushToken,
                     StatusCode = ctx.Response.StatusCode,
                 };
@@ -121,7 +108,7 @@ namespace Backend
                 if (options.LogRequests) Console.WriteLine(record.ToString());
             });
 
-            // 4. Errors without a body (405, ...) get the JSON error form.
+            // 3. Errors without a body (405, ...) get the JSON error form.
             app.UseStatusCodePages(async context =>
             {
                 var response = context.HttpContext.Response;
@@ -146,69 +133,31 @@ namespace Backend
             var call = new Call();
             var request = ctx.Request;
 
-            // Body: JSON object, or a form.
+            // Body: a JSON object (anything else reads as an empty one).
             if (request.ContentLength > 0 || request.Headers.TransferEncoding.Count > 0)
             {
                 string text;
                 using (var reader = new StreamReader(request.Body, Encoding.UTF8, leaveOpen: true))
                     text = await reader.ReadToEndAsync();
-                call.RawBody = text;
-                var trimmed = text.TrimStart();
-                if (trimmed.StartsWith("{"))
-                {
-                    try { call.Body = JsonNode.Parse(text) as JsonObject; }
-                    catch (JsonException) { call.BadBody = true; }
-                }
-                else if (trimmed.StartsWith("["))
-                {
-                    call.BadBody = true;
-                }
-                else if (trimmed.Length > 0)
-                {
-                    var form = QueryHelpers.ParseQuery(text);
-                    var obj = new JsonObject();
-                    foreach (var f in form)
-                    {
-                        var key = f.Key.EndsWith("[]") ? f.Key[..^2] : f.Key;
-                        if (f.Value.Count > 1 || f.Key.EndsWith("[]"))
-                        {
-                            var arr = new JsonArray();
-                            foreach (var v in f.Value) arr.Add(v);
-                            obj[key] = arr;
-                        }
-                        else obj[key] = f.Value.ToString();
-                    }
-                    call.Body = obj;
-                }
+                try { call.Body = JsonNode.Parse(text) as JsonObject; }
+                catch (JsonException) { }
             }
             call.Body ??= new JsonObject();
 
-            // Token: "Authorization: Bearer x", "Authorization: x", ?token=x, or a body field "token".
-            string token = null;
+            // Token: "Authorization: Bearer x".
             var auth = request.Headers.Authorization.ToString();
-            if (!string.IsNullOrWhiteSpace(auth))
-            {
-                auth = auth.Trim();
-                token = auth.StartsWith("Bearer ", StringComparison.OrdinalIgnoreCase) ? auth.Substring(7).Trim() : auth;
-                if (string.Equals(token, "Bearer", StringComparison.OrdinalIgnoreCase)) token = null;
-            }
-            if (string.IsNullOrEmpty(token)) token = NonEmpty(request.Query["token"]);
-            if (string.IsNullOrEmpty(token)) token = NonEmpty(Wire.Str(call.Body["token"]));
-            call.Token = token;
+            call.Token = auth.StartsWith("Bearer ", StringComparison.Ordinal) ? NonEmpty(auth.Substring(7)) : null;
 
-            var lang = NonEmpty(request.Headers.AcceptLanguage.ToString()) ?? NonEmpty(request.Query["lang"]) ?? NonEmpty(request.Query["language"])
-                       ?? NonEmpty(Wire.Str(call.Body["lang"])) ?? NonEmpty(Wire.Str(call.Body["language"]));
-            if (lang != null) lang = lang.Split(',')[0].Split(';')[0].Trim();
-            call.Language = lang;
+            // Language: the Accept-Language header, e.g. "it-IT".
+            call.Language = NonEmpty(request.Headers.AcceptLanguage.ToString());
 
-            call.PushToken = NonEmpty(request.Headers["X-Push-Token"].ToString()) ?? NonEmpty(request.Query["push_token"])
-                             ?? NonEmpty(Wire.Str(call.Body["push_token"]));
+            // Push token: the X-Push-Token header.
+            call.PushToken = NonEmpty(request.Headers["X-Push-Token"].ToString());
 
             lock (state.Sync)
             {
-                call.Customer = state.CustomerForToken(token);
-                state.RecordPushToken(call.PushToken, token, call.Customer);
-                if (lang != null) state.LastLanguage = lang;
+                call.Customer = state.CustomerForToken(call.Token);
+                state.RecordPushToken(call.PushToken, call.Customer);
             }
             return call;
         }
@@ -223,8 +172,6 @@ namespace Backend
     internal sealed class Call
     {
         public JsonObject Body { get; set; }
-        public string RawBody { get; set; }
-        public bool BadBody { get; set; }
         public string Token { get; set; }
         /// <summary>The customer of a valid token, or null (anonymous).</summary>
         public Customer Customer { get; set; }

@@ -36,20 +36,8 @@ namespace Backend
         /// <summary>Live tokens: token → customer id. Logout removes the token.</summary>
         public Dictionary<string, string> Tokens { get; } = new Dictionary<string, string>(StringComparer.Ordinal);
 
-        /// <summary>The last non-empty push token (OneSignal player id) seen on any request.</summary>
-        public string LastPushToken { get; set; }
-
-        /// <summary>The last language seen (Accept-Language header or lang/language query).</summary>
-        public string LastLanguage { get; set; }
-
-        /// <summary>Every push token seen on any request.</summary>
-        public HashSet<string> PushTokensSeen { get; } = new HashSet<string>(StringComparer.Ordinal);
-
         /// <summary>Push tokens seen per customer id (on requests with a valid token, login and register).</summary>
         public Dictionary<string, HashSet<string>> PushTokensByCustomer { get; } = new Dictionary<string, HashSet<string>>(StringComparer.Ordinal);
-
-        /// <summary>Push tokens seen per access token (the token as sent, valid or not).</summary>
-        public Dictionary<string, HashSet<string>> PushTokensByToken { get; } = new Dictionary<string, HashSet<string>>(StringComparer.Ordinal);
 
         /// <summary>Every express-booking request stored, in arrival order.</summary>
         public List<ExpressBookingRecord> ExpressBookings { get; } = new List<ExpressBookingRecord>();
@@ -98,30 +86,13 @@ namespace Backend
             return token;
         }
 
-        /// <summary>The tokens currently live for a customer.</summary>
-        public IReadOnlyList<string> TokensOf(string customerId)
+        internal void RecordPushToken(string pushToken, Customer customer)
         {
-            return Tokens.Where(t => t.Value == customerId).Select(t => t.Key).ToList();
-        }
-
-        internal void RecordPushToken(string pushToken, string accessToken, Customer customer)
-        {
-            if (string.IsNullOrEmpty(pushToken)) return;
-            LastPushToken = pushToken;
-            PushTokensSeen.Add(pushToken);
-            if (!string.IsNullOrEmpty(accessToken))
-            {
-                if (!PushTokensByToken.TryGetValue(accessToken, out var set))
-                    PushTokensByToken[accessToken] = set = new HashSet<string>(StringComparer.Ordinal);
-                set.Add(pushToken);
-            }
-            if (customer != null)
-            {
-                if (!PushTokensByCustomer.TryGetValue(customer.Id, out var set))
-                    PushTokensByCustomer[customer.Id] = set = new HashSet<string>(StringComparer.Ordinal);
-                set.Add(pushToken);
-                customer.PushToken = pushToken;
-            }
+            if (string.IsNullOrEmpty(pushToken) || customer == null) return;
+            if (!PushTokensByCustomer.TryGetValue(customer.Id, out var set))
+                PushTokensByCustomer[customer.Id] = set = new HashSet<string>(StringComparer.Ordinal);
+            set.Add(pushToken);
+            customer.PushToken = pushToken;
         }
 
         // ------------------------------------------------------------------ loading
@@ -327,12 +298,6 @@ namespace Backend
         /// <summary>Ids of the events the customer is subscribed to.</summary>
         public HashSet<string> SubscribedEvents { get; } = new HashSet<string>(StringComparer.Ordinal);
 
-        /// <summary>Ids of the privacy entries the customer accepted.</summary>
-        public HashSet<string> AcceptedPrivacies { get; } = new HashSet<string>(StringComparer.Ordinal);
-
-        public string FirstName => Wire.Str(Profile?["first_name"]);
-        public string LastName => Wire.Str(Profile?["last_name"]);
-
         internal static Customer FromJson(JsonObject c)
         {
             var customer = new Customer
@@ -365,8 +330,6 @@ namespace Backend
             }
             foreach (var e in (c["subscribed_events"] as JsonArray ?? new JsonArray()))
                 customer.SubscribedEvents.Add(Wire.Str(e));
-            foreach (var p in (c["accepted_privacies"] as JsonArray ?? new JsonArray()))
-                customer.AcceptedPrivacies.Add(Wire.Str(p));
             return customer;
         }
     }
@@ -381,7 +344,6 @@ namespace Backend
         public string Message { get; set; }
         public List<string> ItemIds { get; set; } = new List<string>();
         public List<string> ItemTitles { get; set; } = new List<string>();
-        public DateTime CreatedAt { get; set; }
 
         public override string ToString()
         {
@@ -393,7 +355,6 @@ namespace Backend
     /// <summary>One request as received.</summary>
     public sealed class RequestRecord
     {
-        public DateTime Time { get; set; }
         public string Method { get; set; }
         public string Path { get; set; }
         public string Query { get; set; }
@@ -401,7 +362,6 @@ namespace Backend
         public string Token { get; set; }
         /// <summary>The customer the token belongs to, or null (anonymous).</summary>
         public string CustomerId { get; set; }
-        public string Language { get; set; }
         public string PushToken { get; set; }
         public int StatusCode { get; set; }
 
