@@ -14,10 +14,5 @@ namespace Plugin.Iconize
         }
 
         public string Key { get; }
-
-        public override string ToString()
-        {
-            return Key;
-        }
     }
 }

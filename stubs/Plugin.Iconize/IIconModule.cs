@@ -6,8 +6,6 @@ namespace Plugin.Iconize
 {
     public interface IIconModule
     {
-        string FontFamily { get; }
-
         string Prefix { get; }
 
         IIcon GetIcon(string key);
@@ -15,13 +13,10 @@ namespace Plugin.Iconize
 
     public abstract class IconModule : IIconModule
     {
-        protected IconModule(string fontFamily, string prefix)
+        protected IconModule(string prefix)
         {
-            FontFamily = fontFamily;
             Prefix = prefix;
         }
-
-        public string FontFamily { get; }
 
         public string Prefix { get; }
 

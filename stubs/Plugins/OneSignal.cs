@@ -12,8 +12,6 @@ namespace Com.OneSignal.Abstractions
 {
     public enum OSInFocusDisplayOption
     {
-        None,
-        InAppAlert,
         Notification
     }
 
@@ -23,53 +21,21 @@ namespace Com.OneSignal.Abstractions
 
     public class OSNotificationOpenedResult
     {
-        public OSNotificationAction action;
-
         public OSNotification notification;
-    }
-
-    public class OSNotificationAction
-    {
-        public enum ActionType
-        {
-            Opened,
-            ActionTaken
-        }
-
-        public string actionID;
-
-        public ActionType type;
     }
 
     public class OSNotification
     {
-        public bool isAppInFocus;
-
-        public bool shown;
-
         public OSNotificationPayload payload;
     }
 
     public class OSNotificationPayload
     {
-        public string notificationID;
-
-        public string title;
-
-        public string body;
-
         public Dictionary<string, object> additionalData;
     }
 
     public interface IOneSignal
     {
-        /// <summary>
-        /// The app id given to StartInit, or null before it.
-        /// </summary>
-        string AppId { get; }
-
-        OSInFocusDisplayOption InFocusDisplayOption { get; }
-
         /// <summary>
         /// The id last given to SetExternalUserId, or null before it.
         /// </summary>
@@ -93,7 +59,6 @@ namespace Com.OneSignal.Abstractions
     public class XamarinBuilder
     {
         private readonly OneSignalImplementation _oneSignal;
-        private OSInFocusDisplayOption _displayOption = OSInFocusDisplayOption.InAppAlert;
         private NotificationOpened _notificationOpened;
 
         internal XamarinBuilder(OneSignalImplementation oneSignal)
@@ -103,7 +68,6 @@ namespace Com.OneSignal.Abstractions
 
         public XamarinBuilder InFocusDisplaying(OSInFocusDisplayOption display)
         {
-            _displayOption = display;
             return this;
         }
 
@@ -115,7 +79,7 @@ namespace Com.OneSignal.Abstractions
 
         public void EndInit()
         {
-            _oneSignal.Init(_displayOption, _notificationOpened);
+            _oneSignal.Init(_notificationOpened);
         }
     }
 
@@ -128,21 +92,15 @@ namespace Com.OneSignal.Abstractions
         private NotificationOpened _notificationOpened;
         private OSNotificationOpenedResult _launchNotification;
 
-        public string AppId { get; private set; }
-
-        public OSInFocusDisplayOption InFocusDisplayOption { get; private set; }
-
         public string ExternalUserId { get; private set; }
 
         public XamarinBuilder StartInit(string appId)
         {
-            AppId = appId;
             return new XamarinBuilder(this);
         }
 
-        internal void Init(OSInFocusDisplayOption displayOption, NotificationOpened notificationOpened)
+        internal void Init(NotificationOpened notificationOpened)
         {
-            InFocusDisplayOption = displayOption;
             _notificationOpened = notificationOpened;
 
             var launchNotification = _launchNotification;
@@ -173,13 +131,10 @@ namespace Com.OneSignal.Abstractions
 
             var result = new OSNotificationOpenedResult
             {
-                action = new OSNotificationAction { type = OSNotificationAction.ActionType.Opened },
                 notification = new OSNotification
                 {
-                    shown = true,
                     payload = new OSNotificationPayload
                     {
-                        notificationID = Guid.NewGuid().ToString(),
                         additionalData = data
                     }
                 }

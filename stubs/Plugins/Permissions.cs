@@ -9,21 +9,15 @@ namespace Plugin.Permissions.Abstractions
 {
     public enum Permission
     {
-        Unknown,
-        Camera,
-        Location,
-        Microphone,
-        Photos,
-        Storage
+        Camera
     }
 
+    // Denied comes first: a permission missing from RequestPermissionsAsync's answer, which the
+    // app reads with TryGetValue, is then Denied.
     public enum PermissionStatus
     {
         Denied,
-        Disabled,
-        Granted,
-        Restricted,
-        Unknown
+        Granted
     }
 
     public interface IPermissions
@@ -31,8 +25,6 @@ namespace Plugin.Permissions.Abstractions
         Task<PermissionStatus> CheckPermissionStatusAsync(Permission permission);
 
         Task<Dictionary<Permission, PermissionStatus>> RequestPermissionsAsync(params Permission[] permissions);
-
-        Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission);
     }
 }
 
@@ -41,8 +33,6 @@ namespace Plugin.Permissions
     public static class CrossPermissions
     {
         public static IPermissions Current { get; } = new PermissionsImplementation();
-
-        public static bool IsSupported => true;
     }
 
     public class PermissionsImplementation : IPermissions
@@ -57,11 +47,6 @@ namespace Plugin.Permissions
             return Task.FromResult((permissions ?? new Permission[0])
                 .Distinct()
                 .ToDictionary(permission => permission, permission => PermissionStatus.Granted));
-        }
-
-        public Task<bool> ShouldShowRequestPermissionRationaleAsync(Permission permission)
-        {
-            return Task.FromResult(false);
         }
     }
 }

@@ -1,31 +1,19 @@
 // Stand-in for the Xamarin.Essentials package: Connectivity. The machine has Internet unless
-// BELROVIO_NETWORK=none is given (read on each access); a host or test raises a change itself.
+// BELROVIO_NETWORK=none is given (read on each access); the connection never changes while the app
+// runs, so ConnectivityChanged is never raised.
 using System;
 
 namespace Xamarin.Essentials
 {
     public enum NetworkAccess
     {
-        Unknown = 0,
         None = 1,
-        Local = 2,
-        ConstrainedInternet = 3,
         Internet = 4
     }
 
     public class ConnectivityChangedEventArgs : EventArgs
     {
-        public ConnectivityChangedEventArgs(NetworkAccess access)
-        {
-            NetworkAccess = access;
-        }
-
         public NetworkAccess NetworkAccess { get; }
-
-        public override string ToString()
-        {
-            return $"{nameof(NetworkAccess)}: {NetworkAccess}";
-        }
     }
 
     public static class Connectivity
@@ -41,15 +29,11 @@ namespace Xamarin.Essentials
             }
         }
 
-        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged;
-
-        /// <summary>
-        /// Not part of the real API: tells the subscribers that the connection changed to the
-        /// given access (set BELROVIO_NETWORK too if NetworkAccess should answer the same).
-        /// </summary>
-        public static void OnChanged(NetworkAccess access)
+        // Nothing raises it, so a subscription is not kept.
+        public static event EventHandler<ConnectivityChangedEventArgs> ConnectivityChanged
         {
-            ConnectivityChanged?.Invoke(null, new ConnectivityChangedEventArgs(access));
+            add { }
+            remove { }
         }
     }
 }

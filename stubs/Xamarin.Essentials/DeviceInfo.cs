@@ -6,7 +6,7 @@ using System.Runtime.InteropServices;
 
 namespace Xamarin.Essentials
 {
-    public readonly struct DevicePlatform : IEquatable<DevicePlatform>
+    public readonly struct DevicePlatform
     {
         private readonly string _name;
 
@@ -22,38 +22,13 @@ namespace Xamarin.Essentials
             return new DevicePlatform(name);
         }
 
-        public bool Equals(DevicePlatform other)
-        {
-            return string.Equals(_name, other._name);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is DevicePlatform other && Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return _name?.GetHashCode() ?? 0;
-        }
-
         public override string ToString()
         {
             return _name ?? "Unknown";
         }
-
-        public static bool operator ==(DevicePlatform left, DevicePlatform right)
-        {
-            return left.Equals(right);
-        }
-
-        public static bool operator !=(DevicePlatform left, DevicePlatform right)
-        {
-            return !left.Equals(right);
-        }
     }
 
-    public readonly struct DeviceIdiom : IEquatable<DeviceIdiom>
+    public readonly struct DeviceIdiom
     {
         private readonly string _name;
 
@@ -62,38 +37,11 @@ namespace Xamarin.Essentials
             _name = name;
         }
 
-        public static DeviceIdiom Unknown { get; } = new DeviceIdiom("Unknown");
-
         public static DeviceIdiom Desktop { get; } = new DeviceIdiom("Desktop");
-
-        public bool Equals(DeviceIdiom other)
-        {
-            return string.Equals(_name, other._name);
-        }
-
-        public override bool Equals(object obj)
-        {
-            return obj is DeviceIdiom other && Equals(other);
-        }
-
-        public override int GetHashCode()
-        {
-            return _name?.GetHashCode() ?? 0;
-        }
 
         public override string ToString()
         {
             return _name ?? "Unknown";
-        }
-
-        public static bool operator ==(DeviceIdiom left, DeviceIdiom right)
-        {
-            return left.Equals(right);
-        }
-
-        public static bool operator !=(DeviceIdiom left, DeviceIdiom right)
-        {
-            return !left.Equals(right);
         }
     }
 

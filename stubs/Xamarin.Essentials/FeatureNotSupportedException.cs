@@ -6,18 +6,5 @@ namespace Xamarin.Essentials
 {
     public class FeatureNotSupportedException : NotSupportedException
     {
-        public FeatureNotSupportedException()
-        {
-        }
-
-        public FeatureNotSupportedException(string message)
-            : base(message)
-        {
-        }
-
-        public FeatureNotSupportedException(string message, Exception innerException)
-            : base(message, innerException)
-        {
-        }
     }
 }

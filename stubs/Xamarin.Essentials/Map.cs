@@ -7,10 +7,6 @@ namespace Xamarin.Essentials
 {
     public class Location
     {
-        public Location()
-        {
-        }
-
         public Location(double latitude, double longitude)
         {
             Latitude = latitude;

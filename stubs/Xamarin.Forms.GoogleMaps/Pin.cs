@@ -2,14 +2,6 @@
 // address and position.
 namespace Xamarin.Forms.GoogleMaps
 {
-    public enum PinType
-    {
-        Generic,
-        Place,
-        SavedPin,
-        SearchResult
-    }
-
     public class Pin
     {
         public string Label { get; set; }
@@ -17,12 +9,5 @@ namespace Xamarin.Forms.GoogleMaps
         public string Address { get; set; }
 
         public Position Position { get; set; }
-
-        public PinType Type { get; set; }
-
-        public override string ToString()
-        {
-            return $"{Label} ({Position})";
-        }
     }
 }

@@ -5,7 +5,7 @@ namespace Plugin.Iconize.Fonts
     public class FontAwesomeBrandsModule : IconModule
     {
         public FontAwesomeBrandsModule()
-            : base("Font Awesome 5 Brands", "fab")
+            : base("fab")
         {
         }
     }
@@ -13,7 +13,7 @@ namespace Plugin.Iconize.Fonts
     public class FontAwesomeProLightModule : IconModule
     {
         public FontAwesomeProLightModule()
-            : base("Font Awesome 5 Pro Light", "fal")
+            : base("fal")
         {
         }
     }
@@ -21,7 +21,7 @@ namespace Plugin.Iconize.Fonts
     public class FontAwesomeProRegularModule : IconModule
     {
         public FontAwesomeProRegularModule()
-            : base("Font Awesome 5 Pro Regular", "far")
+            : base("far")
         {
         }
     }
@@ -29,7 +29,7 @@ namespace Plugin.Iconize.Fonts
     public class FontAwesomeProSolidModule : IconModule
     {
         public FontAwesomeProSolidModule()
-            : base("Font Awesome 5 Pro Solid", "fas")
+            : base("fas")
         {
         }
     }
