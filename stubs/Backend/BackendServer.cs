@@ -16,9 +16,6 @@ namespace Backend
         /// <summary>The data file; null for data.json beside the assembly (or the embedded copy).</summary>
         public string DataFile { get; set; }
 
-        /// <summary>An already loaded state to serve instead of loading the data file.</summary>
-        public BackendState State { get; set; }
-
         /// <summary>Print one line per request on the console.</summary>
         public bool LogRequests { get; set; }
     }
@@ -28,20 +25,15 @@ namespace Backend
     {
         public const string DefaultUrl = "http://127.0.0.1:5080";
 
-        /// <summary>Starts the server on <paramref name="url"/> (port 0 = a free port) with the data file (null = data.json beside the assembly).</summary>
-        public static BackendHost Start(string url = DefaultUrl, string dataFile = null)
+        /// <summary>Starts the server on <paramref name="url"/> (port 0 = a free port) with data.json beside the assembly.</summary>
+        public static BackendHost Start(string url)
         {
-            return StartAsync(new BackendOptions { Url = url, DataFile = dataFile }).GetAwaiter().GetResult();
-        }
-
-        public static Task<BackendHost> StartAsync(string url = DefaultUrl, string dataFile = null)
-        {
-            return StartAsync(new BackendOptions { Url = url, DataFile = dataFile });
+            return StartAsync(new BackendOptions { Url = url }).GetAwaiter().GetResult();
         }
 
         public static async Task<BackendHost> StartAsync(BackendOptions options)
         {
-            var state = options.State ?? BackendState.Load(options.DataFile);
+            var state = BackendState.Load(options.DataFile);
             var app = Build(state, options);
             await app.StartAsync().ConfigureAwait(false);
             var addresses = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>()?.Addresses;
@@ -202,11 +194,6 @@ namespace Backend
 
         /// <summary>host:port, as the app's Variables.Url / BELROVIO_URL wants it.</summary>
         public string HostAndPort => new Uri(Url).Authority;
-
-        public Task StopAsync()
-        {
-            return App.StopAsync();
-        }
 
         public Task WaitForShutdownAsync()
         {
