@@ -6,6 +6,7 @@ using System.Threading.Tasks;
 using System.Windows.Input;
 using Backend;
 using BelroVio;
+using BelroVio.Components;
 using BelroVio.Sdk;
 using BelroVio.ViewModels;
 using BelroVio.ViewModels.Navigation;
@@ -101,6 +102,21 @@ namespace BelroVio.Tests
             Do(() => { login.Email = email; login.Password = password; });
             Run(login.SignInCommand);
         }
+
+        /// <summary>
+        /// Taps the login prompt of the current page, then signs in on the login it opens.
+        /// </summary>
+        public static void SignInFromPrompt()
+        {
+            Do(() =>
+            {
+                var image = Screen.Visible(Screen.CurrentPage).OfType<RequireLogin>().SelectMany(Screen.Visible).OfType<Image>().First();
+                image.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(image);
+            });
+            SignIn();
+        }
+
+        public static bool Shows<T>() => UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<T>().Any()));
 
         /// <summary>
         /// Runs on the UI thread and waits until the app settles.

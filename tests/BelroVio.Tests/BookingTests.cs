@@ -18,19 +18,6 @@ namespace BelroVio.Tests
 {
     public class BookingTests
     {
-        internal static bool Shows<T>() => UiThread.Invoke(() => Task.FromResult(Screen.Visible(Screen.CurrentPage).OfType<T>().Any()));
-
-        /// <summary>Taps the login prompt of the current page, then signs in on the login it opens.</summary>
-        internal static void SignInFromPrompt()
-        {
-            AppHarness.Do(() =>
-            {
-                var image = Screen.Visible(Screen.CurrentPage).OfType<RequireLogin>().SelectMany(Screen.Visible).OfType<Image>().First();
-                image.GestureRecognizers.OfType<TapGestureRecognizer>().First().SendTapped(image);
-            });
-            AppHarness.SignIn();
-        }
-
         static RequestBookingViewModel OpenRequestForm()
         {
             AppHarness.Open("Promozioni");
@@ -55,11 +42,11 @@ namespace BelroVio.Tests
                 h.Launch();
                 AppHarness.CloseLogin();
                 AppHarness.Open("Prenotazioni");
-                Assert.True(Shows<RequireLogin>());
+                Assert.True(AppHarness.Shows<RequireLogin>());
 
-                SignInFromPrompt();
+                AppHarness.SignInFromPrompt();
                 var list = AppHarness.ViewModel<BookingsViewModel>();
-                Assert.False(Shows<RequireLogin>());
+                Assert.False(AppHarness.Shows<RequireLogin>());
                 Assert.Equal(new[] { "1701", "1702" }, list.Bookings.Select(b => b.Id));
                 Assert.Contains("Massaggio rilassante", AppHarness.Texts);
 
@@ -133,13 +120,13 @@ namespace BelroVio.Tests
             {
                 AppHarness.CloseLogin();
                 var form = OpenRequestForm();
-                Assert.True(Shows<RequireLogin>());
+                Assert.True(AppHarness.Shows<RequireLogin>());
                 AppHarness.Do(() => form.Message.Value = "Domani");
                 AppHarness.Run(form.SendBookingCommand);
                 Assert.Contains("Errore | Devi essere loggato per poter prenotare un servizio", AppHarness.Dialogs);
 
-                SignInFromPrompt();
-                Assert.False(Shows<RequireLogin>());
+                AppHarness.SignInFromPrompt();
+                Assert.False(AppHarness.Shows<RequireLogin>());
                 Assert.Contains("Pacchetto viso", AppHarness.Texts);
                 AppHarness.Run(form.SendBookingCommand);
                 Assert.Equal(3, BookingsOnServer(h));
@@ -153,10 +140,10 @@ namespace BelroVio.Tests
             {
                 AppHarness.CloseLogin();
                 AppHarness.Open("Prenotazione rapida");
-                Assert.True(Shows<RequireLogin>());
+                Assert.True(AppHarness.Shows<RequireLogin>());
 
-                SignInFromPrompt();
-                Assert.False(Shows<RequireLogin>());
+                AppHarness.SignInFromPrompt();
+                Assert.False(AppHarness.Shows<RequireLogin>());
                 var form = AppHarness.ViewModel<ExpressBookingFormPageViewModel>();
                 Assert.Equal(new[] { "1301", "1302", "1303" }, form.Items.Select(i => i.Id));
                 Assert.Equal(DateTime.Today, form.ExpressBooking.Date);

@@ -5,7 +5,6 @@ using BelroVio.ViewModels.Modules.Notifications;
 using BelroVio.Views.Modules.Cards;
 using BelroVio.Views.Modules.Notifications;
 using Xunit;
-using static BelroVio.Tests.BookingTests;
 
 namespace BelroVio.Tests
 {
@@ -33,13 +32,13 @@ namespace BelroVio.Tests
                 Assert.NotEmpty(card.PrizesViewModel.Rewards);
                 Assert.NotEmpty(card.HistoryViewModel.History);
                 Assert.Contains("120", AppHarness.Texts);
-                Assert.False(Shows<RequireCard>());
+                Assert.False(AppHarness.Shows<RequireCard>());
 
                 AppHarness.Open("Carte fedeltà");
                 cards = AppHarness.ViewModel<CardsViewModel>();
                 AppHarness.Run(cards.TapCardCommand, cards.Cards[1]);
                 Assert.Equal("Carta Amici", AppHarness.ViewModel<CardViewModel>().Title);
-                Assert.True(Shows<RequireCard>());
+                Assert.True(AppHarness.Shows<RequireCard>());
             }
         }
 
@@ -50,9 +49,9 @@ namespace BelroVio.Tests
             {
                 AppHarness.CloseLogin();
                 AppHarness.Open("Notifiche");
-                Assert.True(Shows<RequireLogin>());
+                Assert.True(AppHarness.Shows<RequireLogin>());
 
-                SignInFromPrompt();
+                AppHarness.SignInFromPrompt();
                 var list = AppHarness.ViewModel<NotificationsViewModel>();
                 Assert.Equal(new[] { "1602", "1601" }, list.Notifications.Select(n => n.Id));
                 Assert.Contains("Nuova promozione", AppHarness.Texts);
