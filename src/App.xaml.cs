@@ -104,7 +104,7 @@ namespace BelroVio
             Connectivity.ConnectivityChanged += Connectivity_ConnectivityChanged;
         }
 
-        private void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
+        private async void Connectivity_ConnectivityChanged(object sender, ConnectivityChangedEventArgs e)
         {
             if (e.NetworkAccess == NetworkAccess.None)
             {
@@ -113,11 +113,18 @@ namespace BelroVio
             else
             {
                 // A restored connection repeats the backend, customer and home steps of startup.
-                if (InitBackendApp().Result == false)
-                    return;
+                try
+                {
+                    if (await InitBackendApp() == false)
+                        return;
 
-                App.InitUser();
-                App.GoToHome();
+                    App.InitUser();
+                    App.GoToHome();
+                }
+                catch (AppInitializationException ex)
+                {
+                    GoToInitAppError(ex);
+                }
             }
         }
 

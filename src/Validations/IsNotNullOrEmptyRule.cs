@@ -16,7 +16,7 @@ namespace BelroVio.Validations
             if (value == null)
                 return false;
 
-            return !string.IsNullOrWhiteSpace(value as string);
+            return !(value is string text) || !string.IsNullOrWhiteSpace(text);
         }
     }
 }

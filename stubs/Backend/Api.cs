@@ -345,18 +345,19 @@ namespace Backend
         private static JsonObject BookingOut(BackendState state, JsonObject booking)
         {
             var o = Wire.Clean(booking);
-            o.Remove("bookable");
             var st = state.Store(Wire.Str(booking["store_id"]));
-            var list = new JsonArray();
-            foreach (var r in (booking["bookables"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+            JsonNode Out(JsonObject r)
             {
                 var found = st == null ? null : FindBookable(st, Wire.Str(r["model_type"]), Wire.Str(r["id"]));
-                if (found != null)
-                    list.Add(found.Value.kind == "service" ? ServiceOut(st, found.Value.item) : PromotionOut(st, found.Value.item));
-                else
-                    list.Add(Wire.Clean(r));
+                if (found == null) return Wire.Clean(r);
+                return found.Value.kind == "service" ? ServiceOut(st, found.Value.item) : PromotionOut(st, found.Value.item);
             }
+            var list = new JsonArray();
+            foreach (var r in (booking["bookables"] as JsonArray)?.OfType<JsonObject>() ?? Enumerable.Empty<JsonObject>())
+                list.Add(Out(r));
             o["bookables"] = list;
+            // The booked item, singular, as a reference {model_type, id} expanded like bookables.
+            if (booking["bookable"] is JsonObject one) o["bookable"] = Out(one);
             return o;
         }
 

@@ -292,7 +292,7 @@ namespace Backend
         /// <summary>Inbox: each notification has a store_id (not sent).</summary>
         public List<JsonObject> Notifications { get; } = new List<JsonObject>();
 
-        /// <summary>Bookings: each has a store_id (not sent) and bookables as references {model_type, id}.</summary>
+        /// <summary>Bookings: each has a store_id (not sent), bookables and maybe a bookable as references {model_type, id}.</summary>
         public List<JsonObject> Bookings { get; } = new List<JsonObject>();
 
         /// <summary>Ids of the events the customer is subscribed to.</summary>

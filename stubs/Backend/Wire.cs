@@ -6,7 +6,7 @@ using System.Text.Json.Nodes;
 
 namespace Backend
 {
-    /// <summary>Wire conventions of the API contract: envelope with "success" as a string,
+    /// <summary>Wire conventions of the API contract: envelope with "success" as a JSON boolean,
     /// Laravel-style 422, dates "yyyy-MM-dd HH:mm:ss", model_type values.</summary>
     public static class Wire
     {
@@ -36,15 +36,15 @@ namespace Backend
             return Results.Content(body.ToJsonString(JsonOptions), "application/json; charset=utf-8", System.Text.Encoding.UTF8, status);
         }
 
-        /// <summary>{"success":"true","data":data}; with a null data, just {"success":"true"}.</summary>
+        /// <summary>{"success":true,"data":data}; with a null data, just {"success":true}.</summary>
         public static IResult Ok(JsonNode data, int status = 200)
         {
-            var body = new JsonObject { ["success"] = "true" };
+            var body = new JsonObject { ["success"] = true };
             if (data != null) body["data"] = data;
             return Json(body, status);
         }
 
-        /// <summary>{"success":"false","messages":[...]}</summary>
+        /// <summary>{"success":false,"messages":[...]}</summary>
         public static IResult Error(int status, params string[] messages)
         {
             return Json(ErrorBody(messages), status);
@@ -54,7 +54,7 @@ namespace Backend
         {
             var list = new JsonArray();
             foreach (var m in messages) list.Add(m);
-            return new JsonObject { ["success"] = "false", ["messages"] = list };
+            return new JsonObject { ["success"] = false, ["messages"] = list };
         }
 
         public static IResult NotFound(string what = null)

@@ -2,6 +2,7 @@
 // SynchronizationContext so awaits in the app come back to it.
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Threading;
 using System.Threading.Tasks;
 
@@ -15,6 +16,11 @@ namespace Host
         private static DateTime _lastWork = DateTime.UtcNow;
 
         public static bool IsCurrent => Thread.CurrentThread == _thread;
+
+        /// <summary>
+        /// Exceptions that reached the loop unhandled; on a phone each would end the app.
+        /// </summary>
+        public static List<Exception> Unhandled { get; } = new List<Exception>();
 
         public static void Start()
         {
@@ -80,6 +86,8 @@ namespace Host
                 }
                 catch (Exception e)
                 {
+                    lock (Unhandled)
+                        Unhandled.Add(e);
                     Console.WriteLine($"[UI] unhandled: {e}");
                 }
                 finally

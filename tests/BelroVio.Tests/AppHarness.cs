@@ -39,6 +39,8 @@ namespace BelroVio.Tests
             DeviceLog.Clear();
             lock (Phone.Dialogs)
                 Phone.Dialogs.Clear();
+            lock (UiThread.Unhandled)
+                UiThread.Unhandled.Clear();
             if (start)
                 Launch();
         }
@@ -68,6 +70,11 @@ namespace BelroVio.Tests
         public static List<string> Dialogs
         {
             get { lock (Phone.Dialogs) return Phone.Dialogs.ToList(); }
+        }
+
+        public static List<Exception> Crashes
+        {
+            get { lock (UiThread.Unhandled) return UiThread.Unhandled.ToList(); }
         }
 
         public static T ViewModel<T>() => (T)Page.BindingContext;

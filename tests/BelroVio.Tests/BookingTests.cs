@@ -71,6 +71,11 @@ namespace BelroVio.Tests
                     Assert.Equal(texts[0], AppHarness.Texts[0]);
                     AppHarness.Do(() => Application.Current.MainPage.Navigation.PopModalAsync());
                 }
+
+                h.Backend.Dispose();
+                AppHarness.Open("Prenotazioni");
+                Assert.Equal("Errore | Errore generico", AppHarness.Dialogs.Last());
+                Assert.False(AppHarness.ViewModel<BookingsViewModel>().IsBusy);
             }
         }
 

@@ -13,7 +13,7 @@ namespace BelroVio.Tests
         [Fact]
         public void CardTypesReloadOnSignInAndShowPrizesBalanceHistoryOrCardPrompt()
         {
-            using (new AppHarness())
+            using (var h = new AppHarness())
             {
                 AppHarness.CloseLogin();
                 AppHarness.Open("Carte fedeltà");
@@ -39,6 +39,11 @@ namespace BelroVio.Tests
                 AppHarness.Run(cards.TapCardCommand, cards.Cards[1]);
                 Assert.Equal("Carta Amici", AppHarness.ViewModel<CardViewModel>().Title);
                 Assert.True(AppHarness.Shows<RequireCard>());
+
+                h.Backend.Dispose();
+                AppHarness.Open("Carte fedeltà");
+                Assert.Equal("Errore | Errore generico", AppHarness.Dialogs.Last());
+                Assert.False(AppHarness.ViewModel<CardsViewModel>().IsBusy);
             }
         }
 
@@ -66,6 +71,15 @@ namespace BelroVio.Tests
                 Assert.Equal(new[] { "1601" }, list.Notifications.Select(n => n.Id));
                 lock (h.Backend.State.Sync)
                     Assert.DoesNotContain(h.Backend.State.FindCustomer("42").Notifications, n => (string)n["id"] == "1602");
+
+                AppHarness.Run(list.TapNotificationCommand, list.Notifications[0]);
+                h.Backend.Dispose();
+                AppHarness.Run(AppHarness.ViewModel<NotificationViewModel>().DeleteNotificationCommand);
+                Assert.IsType<NotificationPage>(AppHarness.Page);
+                Assert.Equal(new[] { "Errore | Errore generico" }, AppHarness.Dialogs);
+                AppHarness.Open("Notifiche");
+                Assert.Equal(2, AppHarness.Dialogs.Count);
+                Assert.False(AppHarness.ViewModel<NotificationsViewModel>().IsBusy);
             }
         }
     }

@@ -71,7 +71,7 @@ namespace BelroVio.Tests
         [Fact]
         public void PromotionsListDetailAndShare()
         {
-            using (new AppHarness())
+            using (var h = new AppHarness())
             {
                 AppHarness.CloseLogin();
                 AppHarness.Open("Promozioni");
@@ -86,6 +86,12 @@ namespace BelroVio.Tests
                 Assert.Contains("Punti: 100", texts);
                 AppHarness.Tap("Condividi");
                 Shared("Pacchetto viso");
+
+                AppHarness.Open("Promozioni");
+                h.Backend.Dispose();
+                AppHarness.Tap("Pacchetto viso");
+                AppHarness.Tap("Condividi");
+                Assert.Empty(AppHarness.Crashes);
             }
         }
 
@@ -149,7 +155,7 @@ namespace BelroVio.Tests
         [Fact]
         public void PostsListDetailAndShare()
         {
-            using (new AppHarness())
+            using (var h = new AppHarness())
             {
                 AppHarness.CloseLogin();
                 AppHarness.Open("Notizie");
@@ -160,6 +166,12 @@ namespace BelroVio.Tests
                 Assert.Contains("Da questo mese è disponibile la nuova area relax con tisaneria.", AppHarness.Texts);
                 AppHarness.Tap("Condividi");
                 Shared("Apre la nuova area relax");
+
+                AppHarness.Open("Notizie");
+                h.Backend.Dispose();
+                AppHarness.Tap("Apre la nuova area relax");
+                AppHarness.Tap("Condividi");
+                Assert.Empty(AppHarness.Crashes);
             }
         }
 
@@ -192,6 +204,11 @@ namespace BelroVio.Tests
 
                 AppHarness.Tap("Condividi");
                 Shared("Serata benessere");
+
+                h.Backend.Dispose();
+                AppHarness.Tap("Iscriviti");
+                Assert.Equal("Errore | Errore generico", AppHarness.Dialogs.Last());
+                Assert.Contains("[Iscriviti]", AppHarness.Texts);
             }
         }
     }

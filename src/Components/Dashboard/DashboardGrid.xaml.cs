@@ -15,8 +15,8 @@ namespace BelroVio.Components.Dashboard
         private int _rowsNumber;
 
         /// <summary>
-        /// Tiles are built only when Items changes; the grid is never cleared here, so each later
-        /// change adds more rows, columns and tiles.
+        /// Tiles are built only when Items changes; each change replaces the previous rows, columns
+        /// and tiles.
         /// </summary>
         public static readonly BindableProperty ItemsProperty
             = BindableProperty.Create(propertyName: nameof(Items),
@@ -37,9 +37,14 @@ namespace BelroVio.Components.Dashboard
             var items = (List<AppModule>)newValue;
             var page = (DashboardGrid)bindable;
 
+            // A null list changes nothing, so the current tiles stay.
+            if (items == null) return;
+
             // Only dashboard modules count, sorted by Order; this filtered count picks the grid
             // size.
             items = items.Where(item => item.ShowInDashboard).OrderBy(x => x.Order).ToList();
+
+            page.GridLayout.Children.Clear();
 
             // Must run before tiles are placed, since it sets the row and column counts the loops
             // use.
@@ -109,6 +114,8 @@ namespace BelroVio.Components.Dashboard
                 page._rowsNumber = 3;
             }
 
+            page.GridLayout.RowDefinitions.Clear();
+            page.GridLayout.ColumnDefinitions.Clear();
             for (var i = 0; i < page._rowsNumber; i++)
             {
                 page.GridLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });

@@ -46,6 +46,7 @@ namespace BelroVio.Components.Dashboard
                 element.BackgroundColorGrid.Opacity = 0.6;
             }
 
+            element.WidgetContainer.Children.Clear();
             foreach (var w in newWidgets)
             {
                 // Each widget appears only as a label with its title.

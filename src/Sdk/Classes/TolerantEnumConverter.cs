@@ -5,8 +5,6 @@ using System.Reflection;
 using System.Runtime.Serialization;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
-using BelroVio.Sdk.Classes.Converters;
-using BelroVio.Sdk.Models.Interfaces;
 
 namespace BelroVio.Sdk.Classes
 {
@@ -31,11 +29,6 @@ namespace BelroVio.Sdk.Classes
             var enumType = GetEnumType(objectType);
             var isNullable = Nullable.GetUnderlyingType(objectType) != null;
             var token = JToken.Load(reader);
-
-            // Also set on a property that is not an enum (Booking.Bookable), where the value is read
-            // as a model instead.
-            if (!enumType.IsEnum)
-                return ReadModel(token, objectType, serializer);
 
             if (token.Type == JTokenType.Null || token.Type == JTokenType.Undefined)
                 return isNullable ? null : GetFallback(enumType, false);
@@ -144,31 +137,6 @@ namespace BelroVio.Sdk.Classes
                 return unknown.GetValue(null);
 
             return isNullable ? null : Activator.CreateInstance(enumType);
-        }
-
-        /// <summary>
-        /// An interface such as IBookable is read like BackendModelTypeConverter does, a concrete
-        /// type normally. A value that cannot be read is left null rather than failing the whole
-        /// response.
-        /// </summary>
-        private static object ReadModel(JToken token, Type objectType, JsonSerializer serializer)
-        {
-            if (token.Type == JTokenType.Null || token.Type == JTokenType.Undefined)
-                return null;
-
-            try
-            {
-                if (objectType.IsInterface || objectType.IsAbstract)
-                    return typeof(IBackendModel).IsAssignableFrom(objectType)
-                        ? BackendModelTypeConverter.CreateModel(token as JObject, objectType, serializer)
-                        : null;
-
-                return token.ToObject(objectType, serializer);
-            }
-            catch (Exception)
-            {
-                return null;
-            }
         }
     }
 }

@@ -20,10 +20,10 @@ namespace BelroVio.Views.Navigation
         {
             var textColor = NavigationBarAttachedProperty.GetTextColor(targetPage);
 
-            // A page without its own text colour (Color.Default) gets white, replacing the XAML
-            // HeaderTextColor.
+            // A page without its own text colour (Color.Default) gets the themed HeaderTextColor,
+            // as set in the XAML.
             this.BarTextColor = textColor == Color.Default
-                                ? Color.White : textColor;
+                                ? (Color)Application.Current.Resources["HeaderTextColor"] : textColor;
         }
     }
 }

@@ -44,8 +44,8 @@ namespace BelroVio.Sdk.Classes.RestClient
         public GenericRestResponse Execute(GenericRestRequest genericRequest)
         {
             // A fresh client per call means headers added for one request never reach the shared
-            // template or later requests.
-            var httpClient = new HttpClient();
+            // template or later requests; it is disposed when the call ends.
+            using var httpClient = new HttpClient();
             httpClient.BaseAddress = _client.BaseAddress;
 
             foreach (var item in _client.DefaultRequestHeaders)
@@ -80,14 +80,14 @@ namespace BelroVio.Sdk.Classes.RestClient
                 parameters.Add(param);
             }
 
-            // Keys and values are URL-encoded. Values are cast to string, and a non-string value
-            // throws InvalidCastException out of Execute.
+            // Keys and values are URL-encoded. Values are written as invariant-culture text, so
+            // numbers and booleans are sent too.
             if (parameters.Count > 0)
             {
                 url += ToQueryString(parameters);
             }
 
-            var request = new HttpRequestMessage
+            using var request = new HttpRequestMessage
             {
                 RequestUri = new Uri(url, UriKind.RelativeOrAbsolute),
                 Method = GetMethod(genericRequest.Method)
@@ -105,7 +105,7 @@ namespace BelroVio.Sdk.Classes.RestClient
 
             // Blocking on Result means a transport failure surfaces as an AggregateException.
             var responseTask = httpClient.SendAsync(request);
-            var response = responseTask.Result;
+            using var response = responseTask.Result;
 
 
             // Error statuses do not throw here. They come back with IsSuccessful false.
@@ -120,7 +120,7 @@ namespace BelroVio.Sdk.Classes.RestClient
 
         string ToQueryString(List<GenericRestParameter> list)
         {
-            var list2 = list.Select(item => $"{System.Web.HttpUtility.UrlEncode(item.Key)}={System.Web.HttpUtility.UrlEncode((string)item.Value)}").ToList();
+            var list2 = list.Select(item => $"{System.Web.HttpUtility.UrlEncode(item.Key)}={System.Web.HttpUtility.UrlEncode(Convert.ToString(item.Value, System.Globalization.CultureInfo.InvariantCulture))}").ToList();
 
             return $"?{String.Join("&", list2)}";
         }

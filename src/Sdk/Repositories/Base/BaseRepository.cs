@@ -86,10 +86,10 @@ namespace BelroVio.Sdk.Repositories.Base
                     {
                         var resObj = JObject.Parse(responseContent);
                         // A body with no success field is treated as successful; otherwise success
-                        // must print exactly as "true", compared ordinally.
+                        // must print as "true" in any case, so both "true" and a JSON true pass.
                         if (!resObj.ContainsKey(SUCCESS_FIELD)
                             || (resObj.ContainsKey(SUCCESS_FIELD) &&
-                                string.Compare(resObj[SUCCESS_FIELD].ToString(), TRUE_STRING, StringComparison.Ordinal) ==
+                                string.Compare(resObj[SUCCESS_FIELD].ToString(), TRUE_STRING, StringComparison.OrdinalIgnoreCase) ==
                                 0))
                         {
                             // Only the data field is deserialized; without it, or with success not

@@ -58,7 +58,14 @@ namespace BelroVio.ViewModels.Modules.Bookings
             IsBusy = true;
             // Passed title first, replaced by the loaded booking's title.
             Title = parameter.Title;
-            Booking = await BelroVio.Sdk.ApiClient.Modules.Bookings.GetBookingAsync(Variables.SelectedStore, parameter.Id);
+            try
+            {
+                Booking = await BelroVio.Sdk.ApiClient.Modules.Bookings.GetBookingAsync(Variables.SelectedStore, parameter.Id);
+            }
+            finally
+            {
+                IsBusy = false;
+            }
             Title = Booking.Title;
             Service = Booking.Bookable ?? Booking.Bookables?.FirstOrDefault();
             // Priced and pointed as the service and promotion pages do.
@@ -81,7 +88,6 @@ namespace BelroVio.ViewModels.Modules.Bookings
                     new Span{ Text = (service?.Points ?? promotion?.Points ?? 0).ToString(), FontAttributes = FontAttributes.Bold }
                 }
             };
-            IsBusy = false;
         }
     }
 }

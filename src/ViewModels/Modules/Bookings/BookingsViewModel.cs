@@ -78,7 +78,11 @@ namespace BelroVio.ViewModels.Modules.Bookings
             {
                 IsLogged = false;
             }
-            // Other exceptions skip this line and leave IsBusy true.
+            catch (Exception)
+            {
+                // Any other failure keeps the current list and shows an alert.
+                await DialogService.ShowAlertAsync("Errore generico", "Errore", "Ok");
+            }
             IsBusy = false;
         }
     }

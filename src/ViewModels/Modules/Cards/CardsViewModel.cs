@@ -62,11 +62,18 @@ namespace BelroVio.ViewModels.Modules.Cards
         public override async System.Threading.Tasks.Task InitializeAsync()
         {
             IsBusy = true;
-            // IsBusy stays true if this call throws.
-            var response = await BelroVio.Sdk.ApiClient.Modules.Cards.GetCardTypesAsync(Variables.SelectedStore);
-            SetTheme(response.Theme);
-            Description = response.Description;
-            Cards = response.Items;
+            try
+            {
+                var response = await BelroVio.Sdk.ApiClient.Modules.Cards.GetCardTypesAsync(Variables.SelectedStore);
+                SetTheme(response.Theme);
+                Description = response.Description;
+                Cards = response.Items;
+            }
+            catch (Exception)
+            {
+                // A failed call keeps the current list and shows an alert.
+                await DialogService.ShowAlertAsync("Errore generico", "Errore", "Ok");
+            }
             IsBusy = false;
         }
     }

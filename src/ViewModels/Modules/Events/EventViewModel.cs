@@ -51,17 +51,24 @@ namespace BelroVio.ViewModels.Modules.Events
         private async void OnRequestSubscribeCommand()
         {
             // Subscribed picks which call to make, and the event returned replaces Event, so the
-            // next tap toggles the other way.
-            if (Event.Subscribed)
+            // next tap toggles the other way; a failed call keeps Event and shows an alert.
+            try
             {
-                Event = await BelroVio.Sdk.ApiClient.Modules.Events.UnsubscribeAsync(Variables.SelectedStore, Event.Id);
-                DialogService.ShowToast( "Disiscritto con successo", 5000);
-            }
+                if (Event.Subscribed)
+                {
+                    Event = await BelroVio.Sdk.ApiClient.Modules.Events.UnsubscribeAsync(Variables.SelectedStore, Event.Id);
+                    DialogService.ShowToast( "Disiscritto con successo", 5000);
+                }
 
-            else
+                else
+                {
+                    Event = await BelroVio.Sdk.ApiClient.Modules.Events.SubscribeAsync(Variables.SelectedStore, Event.Id);
+                    DialogService.ShowToast( "Iscritto con successo", 5000);
+                }
+            }
+            catch (Exception)
             {
-                Event = await BelroVio.Sdk.ApiClient.Modules.Events.SubscribeAsync(Variables.SelectedStore, Event.Id);
-                DialogService.ShowToast( "Iscritto con successo", 5000);
+                await DialogService.ShowAlertAsync("Errore generico", "Errore", "Ok");
             }
         }
 

@@ -49,12 +49,17 @@ namespace BelroVio.ViewModels.Modules.Events
         public override async System.Threading.Tasks.Task InitializeAsync()
         {
             IsBusy = true;
-            // IsBusy stays true if this call throws, since there is no try/finally.
-            var response = await BelroVio.Sdk.ApiClient.Modules.Events.GetEventsAsync(Variables.SelectedStore);
-            SetTheme(response.Theme);
-            Description = response.Description;
-            Events = response.Items;
-            IsBusy = false;
+            try
+            {
+                var response = await BelroVio.Sdk.ApiClient.Modules.Events.GetEventsAsync(Variables.SelectedStore);
+                SetTheme(response.Theme);
+                Description = response.Description;
+                Events = response.Items;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
 }

@@ -27,11 +27,19 @@ namespace BelroVio.ViewModels.Modules.Notifications
 
         /// <summary>
         /// After deletion the list is told to reload through the NotificationsUpdate message before
-        /// navigating back.
+        /// navigating back; a failed deletion shows an alert and stays on the page.
         /// </summary>
         private async void OnDeleteNotificationCommand()
         {
-            await ApiClient.Modules.Notifications.DeleteNotificationAsync(Variables.SelectedStore, Notification.Id);
+            try
+            {
+                await ApiClient.Modules.Notifications.DeleteNotificationAsync(Variables.SelectedStore, Notification.Id);
+            }
+            catch (Exception)
+            {
+                await DialogService.ShowAlertAsync("Errore generico", "Errore", "Ok");
+                return;
+            }
             MessagingCenter.Send<string>(MessengerKeys.NotificationsUpdate, MessengerKeys.NotificationsUpdate);
             await NavigationService.NavigateBackAsync();
         }

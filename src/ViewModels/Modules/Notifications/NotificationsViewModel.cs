@@ -82,6 +82,11 @@ namespace BelroVio.ViewModels.Modules.Notifications
                 // Old description and items are kept when the call is unauthorized.
                 IsLogged = false;
             }
+            catch (Exception)
+            {
+                // Any other failure keeps them too and shows an alert.
+                await DialogService.ShowAlertAsync("Errore generico", "Errore", "Ok");
+            }
             IsBusy = false;
         }
     }

@@ -56,11 +56,17 @@ namespace BelroVio.ViewModels.Modules.Offers
         public override async Task InitializeAsync()
         {
             IsBusy = true;
-            var content = await ApiClient.Modules.Offers.GetOffersAsync(Variables.SelectedStore);
-            SetTheme(content.Theme);
-            this.Description = content.Description;
-            this.Offers = content.Items;
-            IsBusy = false;
+            try
+            {
+                var content = await ApiClient.Modules.Offers.GetOffersAsync(Variables.SelectedStore);
+                SetTheme(content.Theme);
+                this.Description = content.Description;
+                this.Offers = content.Items;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
 

@@ -18,10 +18,11 @@ namespace BelroVio.ViewModels.Modules.Posts
         public ICommand ShareCommand => new Command(OnShareCommand);
 
         /// <summary>
-        /// Needs Post and its image loaded before it is used.
+        /// Shares nothing until Post has loaded.
         /// </summary>
         private async void OnShareCommand()
         {
+            if (Post == null) return;
             await Xamarin.Essentials.Share.RequestAsync(new Xamarin.Essentials.ShareTextRequest
             {
                 Text = Post.Title,
@@ -44,9 +45,15 @@ namespace BelroVio.ViewModels.Modules.Posts
         {
             IsBusy = true;
             Title = post.Title;
-            Post = await ApiClient.Modules.Posts.GetPostAsync(Variables.SelectedStore, post.Id);
-            Title = Post.Title;
-            IsBusy = false;
+            try
+            {
+                Post = await ApiClient.Modules.Posts.GetPostAsync(Variables.SelectedStore, post.Id);
+                Title = Post.Title;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public PostViewModel()

@@ -52,16 +52,22 @@ namespace BelroVio.ViewModels.Modules.Posts
         }
 
         /// <summary>
-        /// Sets busy for the whole load; a failing call leaves it busy.
+        /// Sets busy for the whole load, failed or not.
         /// </summary>
         public override async Task InitializeAsync()
         {
             IsBusy = true;
-            var content = await ApiClient.Modules.Posts.GetPostsAsync(Variables.SelectedStore);
-            SetTheme(content.Theme);
-            this.Description = content.Description;
-            this.Posts = content.Items;
-            IsBusy = false;
+            try
+            {
+                var content = await ApiClient.Modules.Posts.GetPostsAsync(Variables.SelectedStore);
+                SetTheme(content.Theme);
+                this.Description = content.Description;
+                this.Posts = content.Items;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public PostsViewModel()

@@ -27,6 +27,8 @@ namespace BelroVio.ViewModels.Modules.Promotions
 
         private async void OnShareCommand()
         {
+            // Nothing to share until the promotion has loaded.
+            if (Promotion == null) return;
             await Xamarin.Essentials.Share.RequestAsync(new Xamarin.Essentials.ShareTextRequest 
             {
                 Text = Promotion.Title,

@@ -59,11 +59,17 @@ namespace BelroVio.ViewModels.Modules.Promotions
         public override async Task InitializeAsync()
         {
             IsBusy = true;
-            var content = await ApiClient.Modules.Promotions.GetPromotionsAsync(Variables.SelectedStore);
-            SetTheme(content.Theme);
-            this.Description = content.Description;
-            this.Promotions = content.Items;
-            IsBusy = false;
+            try
+            {
+                var content = await ApiClient.Modules.Promotions.GetPromotionsAsync(Variables.SelectedStore);
+                SetTheme(content.Theme);
+                this.Description = content.Description;
+                this.Promotions = content.Items;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
 
         public PromotionsViewModel()

@@ -71,18 +71,24 @@ namespace BelroVio.ViewModels.Modules.Services
         }
 
         /// <summary>
-        /// IsBusy stays true if the request throws, since there is no try/finally.
+        /// IsBusy is cleared whether or not the request throws.
         /// </summary>
         public override async Task InitializeAsync()
         {
             IsBusy = true;
-            var data = await ApiClient.Modules.Services.GetServiceCategoriesAsync(Variables.SelectedStore);
-            // Applying the theme first colors the page before the lists are filled.
-            SetTheme(data.Theme);
-            Description = data.Description;
-            Services = data.Services;
-            ServiceCategories = data.Categories;
-            IsBusy = false;
+            try
+            {
+                var data = await ApiClient.Modules.Services.GetServiceCategoriesAsync(Variables.SelectedStore);
+                // Applying the theme first colors the page before the lists are filled.
+                SetTheme(data.Theme);
+                Description = data.Description;
+                Services = data.Services;
+                ServiceCategories = data.Categories;
+            }
+            finally
+            {
+                IsBusy = false;
+            }
         }
     }
 }

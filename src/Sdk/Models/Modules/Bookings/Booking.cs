@@ -57,7 +57,7 @@ namespace BelroVio.Sdk.Models.Modules.Bookings
         /// <summary>
         /// Used for the cancel APIs (which require a singular bookable).
         /// </summary>
-        [JsonConverter(typeof(TolerantEnumConverter))]
+        [JsonConverter(typeof(BackendModelTypeConverter))]
         public IBookable Bookable
         {
             get => _bookable;
