@@ -46,7 +46,7 @@ namespace BelroVio.Sdk.Classes.Converters
         /// Resolves a new model for the JSON's model type and fills it with the same serializer, so
         /// snake_case names and the nested converters apply.
         /// </summary>
-        internal static object CreateModel(JObject json, Type objectType, JsonSerializer serializer)
+        private static object CreateModel(JObject json, Type objectType, JsonSerializer serializer)
         {
             if (json == null)
                 return null;
