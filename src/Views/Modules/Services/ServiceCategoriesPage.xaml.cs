@@ -534,10 +534,10 @@ namespace BelroVio.Views.Modules.Services
             // The name scope lets "ImageElement" be looked up inside this entry without clashing
             // with other entries built by the same template.
             NameScope.SetNameScope(root, nameScope);
-            var Image = new Image();
-            ((INameScope)nameScope).RegisterName("ImageElement", Image);
-            if (Image.StyleId == null) {
-                Image.StyleId = "ImageElement";
+            var image = new Image();
+            ((INameScope)nameScope).RegisterName("ImageElement", image);
+            if (image.StyleId == null) {
+                image.StyleId = "ImageElement";
             }
             root.SetValue(Grid.RowSpacingProperty, 0.0);
             root.SetValue(View.MarginProperty, new Thickness(0, 0, 0, 0));
@@ -550,47 +550,47 @@ namespace BelroVio.Views.Modules.Services
             var column2 = new ColumnDefinition();
             column2.SetValue(ColumnDefinition.WidthProperty, new GridLengthTypeConverter().ConvertFromInvariantString("*"));
             root.ColumnDefinitions.Add(column2);
-            Image.SetValue(View.MarginProperty, new Thickness(0, 0, 0, 0));
-            Image.SetValue(Grid.ColumnProperty, 0);
+            image.SetValue(View.MarginProperty, new Thickness(0, 0, 0, 0));
+            image.SetValue(Grid.ColumnProperty, 0);
             // Bindings resolve against the entry's binding context; a null Image leaves the source
             // empty rather than failing.
-            Image.SetBinding(Image.SourceProperty, new Binding("Image.Small"));
+            image.SetBinding(Image.SourceProperty, new Binding("Image.Small"));
             // Height is bound to the image's own rendered width, so the picture stays square
             // whatever width the star column gives it; until the first layout pass the width is
             // -1, so the height request is unset at first.
-            Image.SetBinding(Image.HeightRequestProperty, new Binding("Width", BindingMode.Default, null, null, null, Image));
-            Image.SetValue(Image.AspectProperty, Aspect.AspectFill);
-            root.Children.Add(Image);
-            var StackLayout = new StackLayout();
-            StackLayout.SetValue(Grid.ColumnProperty, 1);
-            StackLayout.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
-            StackLayout.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
-            StackLayout.SetValue(View.MarginProperty, new Thickness(0, 0, 0, 0));
-            StackLayout.SetValue(StackLayout.SpacingProperty, 0.0);
-            var Label = new Label();
-            Label.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+            image.SetBinding(Image.HeightRequestProperty, new Binding("Width", BindingMode.Default, null, null, null, image));
+            image.SetValue(Image.AspectProperty, Aspect.AspectFill);
+            root.Children.Add(image);
+            var textStack = new StackLayout();
+            textStack.SetValue(Grid.ColumnProperty, 1);
+            textStack.SetValue(View.VerticalOptionsProperty, LayoutOptions.CenterAndExpand);
+            textStack.SetValue(View.HorizontalOptionsProperty, LayoutOptions.FillAndExpand);
+            textStack.SetValue(View.MarginProperty, new Thickness(0, 0, 0, 0));
+            textStack.SetValue(StackLayout.SpacingProperty, 0.0);
+            var nameLabel = new Label();
+            nameLabel.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
             // These resource lookups cast directly, so a missing key throws and a key holding a
             // different type throws an invalid cast.
-            Label.FontSize = (OnPlatform<double>)Application.Current.Resources["H4FontSize"];
-            Label.TextColor = (Xamarin.Forms.Color)Application.Current.Resources["PrimaryTextColor"];
-            Label.SetValue(Label.LineBreakModeProperty, LineBreakMode.TailTruncation);
-            Label.SetBinding(Label.TextProperty, new Binding("Name"));
-            StackLayout.Children.Add(Label);
-            var Label1 = new Label();
-            Label1.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
-            Label1.TextColor = (Xamarin.Forms.Color)Application.Current.Resources["SecondaryColor"];
-            Label1.FontSize = (OnPlatform<double>)Application.Current.Resources["ExtraSmallSize"];
-            Label1.SetValue(Label.LineBreakModeProperty, LineBreakMode.TailTruncation);
-            Label1.SetBinding(Label.TextProperty, new Binding("Count"));
-            StackLayout.Children.Add(Label1);
-            var IconImage = new IconImage();
-            IconImage.SetValue(View.MarginProperty, new Thickness(15, 15, 15, 15));
-            IconImage.SetValue(View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
-            IconImage.SetValue(IconImage.IconProperty, "fal-angle-right");
-            IconImage.IconSize = (OnPlatform<double>)Application.Current.Resources["H2FontSize"];
-            IconImage.IconColor = (Xamarin.Forms.Color)Application.Current.Resources["PrimaryTextColor"];
-            StackLayout.Children.Add(IconImage);
-            root.Children.Add(StackLayout);
+            nameLabel.FontSize = (OnPlatform<double>)Application.Current.Resources["H4FontSize"];
+            nameLabel.TextColor = (Xamarin.Forms.Color)Application.Current.Resources["PrimaryTextColor"];
+            nameLabel.SetValue(Label.LineBreakModeProperty, LineBreakMode.TailTruncation);
+            nameLabel.SetBinding(Label.TextProperty, new Binding("Name"));
+            textStack.Children.Add(nameLabel);
+            var countLabel = new Label();
+            countLabel.SetValue(Label.HorizontalTextAlignmentProperty, new TextAlignmentConverter().ConvertFromInvariantString("Center"));
+            countLabel.TextColor = (Xamarin.Forms.Color)Application.Current.Resources["SecondaryColor"];
+            countLabel.FontSize = (OnPlatform<double>)Application.Current.Resources["ExtraSmallSize"];
+            countLabel.SetValue(Label.LineBreakModeProperty, LineBreakMode.TailTruncation);
+            countLabel.SetBinding(Label.TextProperty, new Binding("Count"));
+            textStack.Children.Add(countLabel);
+            var arrowIcon = new IconImage();
+            arrowIcon.SetValue(View.MarginProperty, new Thickness(15, 15, 15, 15));
+            arrowIcon.SetValue(View.HorizontalOptionsProperty, LayoutOptions.CenterAndExpand);
+            arrowIcon.SetValue(IconImage.IconProperty, "fal-angle-right");
+            arrowIcon.IconSize = (OnPlatform<double>)Application.Current.Resources["H2FontSize"];
+            arrowIcon.IconColor = (Xamarin.Forms.Color)Application.Current.Resources["PrimaryTextColor"];
+            textStack.Children.Add(arrowIcon);
+            root.Children.Add(textStack);
             return root;
         }
 
@@ -604,95 +604,94 @@ namespace BelroVio.Views.Modules.Services
             {
                 // Star widths 35 and 65 share whatever the Auto arrow column leaves, so the image
                 // gets 35% and the text 65% of that remainder.
-                var ColumnDefinition_1 = new ColumnDefinition { Width = new GridLength(35, GridUnitType.Star) };
-                var ColumnDefinition_2 = new ColumnDefinition { Width = new GridLength(65, GridUnitType.Star) };
-                var ColumnDefinition_3 = new ColumnDefinition { Width = GridLength.Auto };
+                var imageColumn = new ColumnDefinition { Width = new GridLength(35, GridUnitType.Star) };
+                var textColumn = new ColumnDefinition { Width = new GridLength(65, GridUnitType.Star) };
+                var arrowColumn = new ColumnDefinition { Width = GridLength.Auto };
                 // Row 0 takes all height left after the Auto divider row, which is sized by the
                 // divider's 1-unit height request.
-                var RowDefinition_1 = new RowDefinition { Height = new GridLength(1, GridUnitType.Star) };
-                var RowDefinition_2 = new RowDefinition { Height = GridLength.Auto };
-                var __rootElement = new Grid {
+                var contentRow = new RowDefinition { Height = new GridLength(1, GridUnitType.Star) };
+                var dividerRow = new RowDefinition { Height = GridLength.Auto };
+                var grid = new Grid {
                     RowSpacing = 0,
                     Margin = new Thickness(0)
                 };
                 // Static resource lookups below receive this name scope, so it must be attached to
                 // the root before they run.
                 var nameScope = new NameScope();
-                NameScope.SetNameScope(__rootElement, nameScope);
-                __rootElement.ColumnDefinitions.Add(ColumnDefinition_1);
-                __rootElement.ColumnDefinitions.Add(ColumnDefinition_2);
-                __rootElement.ColumnDefinitions.Add(ColumnDefinition_3);
-                __rootElement.RowDefinitions.Add(RowDefinition_1);
-                __rootElement.RowDefinitions.Add(RowDefinition_2);
+                NameScope.SetNameScope(grid, nameScope);
+                grid.ColumnDefinitions.Add(imageColumn);
+                grid.ColumnDefinitions.Add(textColumn);
+                grid.ColumnDefinitions.Add(arrowColumn);
+                grid.RowDefinitions.Add(contentRow);
+                grid.RowDefinitions.Add(dividerRow);
 
-                var Grid1_0 = __rootElement;
-                var Image1_0 = new Image {
+                var image = new Image {
                     Margin = new Thickness(10),
                     WidthRequest = 80,
                     HeightRequest = 80,
                     Aspect = Aspect.AspectFill, };
-                Grid.SetRow(Image1_0, 0);
-                Grid.SetColumn(Image1_0, 0);
+                Grid.SetRow(image, 0);
+                Grid.SetColumn(image, 0);
                 // Binds to the nested path Image.Small; if Image is null the binding yields no
                 // source and the image stays empty.
-                Image1_0.SetBinding(Image.SourceProperty, "Image.Small");
-                Grid1_0.Children.Add(Image1_0);
+                image.SetBinding(Image.SourceProperty, "Image.Small");
+                grid.Children.Add(image);
 
-                var StackLayout1_0 = new StackLayout {
+                var textStack = new StackLayout {
                     Margin = new Thickness(7),
                     VerticalOptions = LayoutOptions.FillAndExpand,
                     HorizontalOptions = LayoutOptions.Fill,
                     Padding = new Thickness(0),
                     Spacing = 0, };
-                Grid.SetRow(StackLayout1_0, 0);
-                Grid.SetColumn(StackLayout1_0, 1);
+                Grid.SetRow(textStack, 0);
+                Grid.SetColumn(textStack, 1);
 
                 // The name label keeps its natural height at the top, and the count label below
                 // expands to take the remaining space.
-                var Label1_0 = new Label {
+                var nameLabel = new Label {
                     VerticalOptions = LayoutOptions.Start,
                     HorizontalTextAlignment = TextAlignment.Start, };
-                Label1_0.FontSize = (double)ProvideStaticResource("H4FontSize", new object[] { Label1_0, StackLayout1_0, Grid1_0 }, Label.FontSizeProperty, nameScope, 264, 49);
-                Label1_0.TextColor = (Color)ProvideStaticResource("PrimaryTextColor", new object[] { Label1_0, StackLayout1_0, Grid1_0 }, Label.TextColorProperty, nameScope, 265, 49);
-                Label1_0.LineBreakMode = LineBreakMode.TailTruncation;
-                Label1_0.SetBinding(Label.TextProperty, "Name");
-                StackLayout1_0.Children.Add(Label1_0);
+                nameLabel.FontSize = (double)ProvideStaticResource("H4FontSize", new object[] { nameLabel, textStack, grid }, Label.FontSizeProperty, nameScope, 264, 49);
+                nameLabel.TextColor = (Color)ProvideStaticResource("PrimaryTextColor", new object[] { nameLabel, textStack, grid }, Label.TextColorProperty, nameScope, 265, 49);
+                nameLabel.LineBreakMode = LineBreakMode.TailTruncation;
+                nameLabel.SetBinding(Label.TextProperty, "Name");
+                textStack.Children.Add(nameLabel);
 
-                var Label2_0 = new Label {
+                var countLabel = new Label {
                     VerticalOptions = LayoutOptions.StartAndExpand,
                     VerticalTextAlignment = TextAlignment.Start,
                     HorizontalTextAlignment = TextAlignment.Start, };
-                Label2_0.FontSize = (double)ProvideStaticResource("SmallFontSize", new object[] { Label2_0, StackLayout1_0, Grid1_0 }, Label.FontSizeProperty, nameScope, 272, 49);
-                Label2_0.TextColor = (Color)ProvideStaticResource("SecondaryColor", new object[] { Label2_0, StackLayout1_0, Grid1_0 }, Label.TextColorProperty, nameScope, 273, 49);
-                Label2_0.LineBreakMode = LineBreakMode.TailTruncation;
-                Label2_0.SetBinding(Label.TextProperty, "Count");
-                StackLayout1_0.Children.Add(Label2_0);
-                Grid1_0.Children.Add(StackLayout1_0);
+                countLabel.FontSize = (double)ProvideStaticResource("SmallFontSize", new object[] { countLabel, textStack, grid }, Label.FontSizeProperty, nameScope, 272, 49);
+                countLabel.TextColor = (Color)ProvideStaticResource("SecondaryColor", new object[] { countLabel, textStack, grid }, Label.TextColorProperty, nameScope, 273, 49);
+                countLabel.LineBreakMode = LineBreakMode.TailTruncation;
+                countLabel.SetBinding(Label.TextProperty, "Count");
+                textStack.Children.Add(countLabel);
+                grid.Children.Add(textStack);
 
-                var IconImage1_0 = new IconImage {
+                var arrowIcon = new IconImage {
                     Margin = new Thickness(15),
                     VerticalOptions = LayoutOptions.CenterAndExpand,
                     HorizontalOptions = LayoutOptions.CenterAndExpand,
                     Icon = "fal-angle-right", };
-                Grid.SetRow(IconImage1_0, 0);
-                Grid.SetColumn(IconImage1_0, 2);
+                Grid.SetRow(arrowIcon, 0);
+                Grid.SetColumn(arrowIcon, 2);
                 // Icon size comes from a font-size resource, so the arrow scales with the shared
                 // heading size.
-                IconImage1_0.IconSize = (double)ProvideStaticResource("H2FontSize", new object[] { IconImage1_0, Grid1_0 }, IconImage.IconSizeProperty, nameScope, 285, 45);
-                IconImage1_0.IconColor = (Color)ProvideStaticResource("PrimaryTextColor", new object[] { IconImage1_0, Grid1_0 }, IconImage.IconColorProperty, nameScope, 286, 45);
-                Grid1_0.Children.Add(IconImage1_0);
+                arrowIcon.IconSize = (double)ProvideStaticResource("H2FontSize", new object[] { arrowIcon, grid }, IconImage.IconSizeProperty, nameScope, 285, 45);
+                arrowIcon.IconColor = (Color)ProvideStaticResource("PrimaryTextColor", new object[] { arrowIcon, grid }, IconImage.IconColorProperty, nameScope, 286, 45);
+                grid.Children.Add(arrowIcon);
 
                 // A label is used only as a 1-unit coloured bar; it has no text, so its background
                 // colour is what shows.
-                var Label3_0 = new Label {
+                var divider = new Label {
                     HeightRequest = 1, };
-                Grid.SetRow(Label3_0, 1);
-                Grid.SetColumn(Label3_0, 0);
-                Grid.SetColumnSpan(Label3_0, 3);
-                Label3_0.BackgroundColor = (Color)ProvideStaticResource("GrayColor", new object[] { Label3_0, Grid1_0 }, VisualElement.BackgroundColorProperty, nameScope, 292, 63);
-                Label3_0.Opacity = 0.6;
-                Grid1_0.Children.Add(Label3_0);
-                return __rootElement;
+                Grid.SetRow(divider, 1);
+                Grid.SetColumn(divider, 0);
+                Grid.SetColumnSpan(divider, 3);
+                divider.BackgroundColor = (Color)ProvideStaticResource("GrayColor", new object[] { divider, grid }, VisualElement.BackgroundColorProperty, nameScope, 292, 63);
+                divider.Opacity = 0.6;
+                grid.Children.Add(divider);
+                return grid;
             }
 
             /// <summary>
