@@ -38,12 +38,12 @@ namespace BelroVio.Views.Modules.Services
             var resources = new ResourceDictionary();
             Resources = resources;
 
-            var evenTemplateLoader = new y { root = this };
+            var evenTemplateLoader = new EvenServiceTemplateLoader { root = this };
             var evenTemplate = new DataTemplate(evenTemplateLoader.LoadDataTemplate);
             evenTemplateLoader.parentValues = new object[] { evenTemplate, resources, this };
             resources.Add("EvenTemplate", evenTemplate);
 
-            var unevenTemplateLoader = new z { root = this };
+            var unevenTemplateLoader = new UnevenServiceTemplateLoader { root = this };
             var unevenTemplate = new DataTemplate(unevenTemplateLoader.LoadDataTemplate);
             unevenTemplateLoader.parentValues = new object[] { unevenTemplate, resources, this };
             resources.Add("UnevenTemplate", unevenTemplate);
@@ -55,12 +55,12 @@ namespace BelroVio.Views.Modules.Services
             };
             resources.Add("AlternateColorDataTemplateSelector", alternateColorSelector);
 
-            var evenCategoryTemplateLoader = new aa { root = this };
+            var evenCategoryTemplateLoader = new EvenCategoryTemplateLoader { root = this };
             var evenCategoryTemplate = new DataTemplate(evenCategoryTemplateLoader.LoadDataTemplate);
             evenCategoryTemplateLoader.parentValues = new object[] { evenCategoryTemplate, resources, this };
             resources.Add("EvenCategoryTemplate", evenCategoryTemplate);
 
-            var unevenCategoryTemplateLoader = new ab { root = this };
+            var unevenCategoryTemplateLoader = new UnevenCategoryTemplateLoader { root = this };
             var unevenCategoryTemplate = new DataTemplate(unevenCategoryTemplateLoader.LoadDataTemplate);
             unevenCategoryTemplateLoader.parentValues = new object[] { unevenCategoryTemplate, resources, this };
             resources.Add("UnevenCategoryTemplate", unevenCategoryTemplate);
@@ -117,7 +117,7 @@ namespace BelroVio.Views.Modules.Services
             clearCategoriesLayout.SetValue(WrapLayout.SpacingProperty, 0d);
             clearCategoriesLayout.SetValue(WrapLayout.UniformColumnsProperty, 1);
             clearCategoriesLayout.SetValue(WrapLayout.IsSquareProperty, false);
-            var clearCategoriesTemplateLoader = new ac { root = this };
+            var clearCategoriesTemplateLoader = new ClearCategoryTemplateLoader { root = this };
             var clearCategoriesTemplate = new DataTemplate(clearCategoriesTemplateLoader.LoadDataTemplate);
             clearCategoriesTemplateLoader.parentValues = new object[]
             {
@@ -132,7 +132,7 @@ namespace BelroVio.Views.Modules.Services
             clearServicesLayout.SetValue(WrapLayout.SpacingProperty, 0d);
             clearServicesLayout.SetValue(WrapLayout.UniformColumnsProperty, 1);
             clearServicesLayout.SetValue(WrapLayout.IsSquareProperty, false);
-            var clearServicesTemplateLoader = new ad { root = this };
+            var clearServicesTemplateLoader = new ClearServiceTemplateLoader { root = this };
             var clearServicesTemplate = new DataTemplate(clearServicesTemplateLoader.LoadDataTemplate);
             clearServicesTemplateLoader.parentValues = new object[]
             {
@@ -199,7 +199,7 @@ namespace BelroVio.Views.Modules.Services
             wideCategoriesLayout.SetValue(WrapLayout.SpacingProperty, 0d);
             wideCategoriesLayout.SetValue(WrapLayout.UniformColumnsProperty, 1);
             wideCategoriesLayout.SetValue(WrapLayout.IsSquareProperty, false);
-            var wideCategoriesTemplateLoader = new ae { root = this };
+            var wideCategoriesTemplateLoader = new WideCategoryTemplateLoader { root = this };
             var wideCategoriesTemplate = new DataTemplate(wideCategoriesTemplateLoader.LoadDataTemplate);
             wideCategoriesTemplateLoader.parentValues = new object[]
             {
@@ -214,7 +214,7 @@ namespace BelroVio.Views.Modules.Services
             wideServicesLayout.SetValue(WrapLayout.SpacingProperty, 0d);
             wideServicesLayout.SetValue(WrapLayout.UniformColumnsProperty, 1);
             wideServicesLayout.SetValue(WrapLayout.IsSquareProperty, false);
-            var wideServicesTemplateLoader = new af { root = this };
+            var wideServicesTemplateLoader = new WideServiceTemplateLoader { root = this };
             var wideServicesTemplate = new DataTemplate(wideServicesTemplateLoader.LoadDataTemplate);
             wideServicesTemplateLoader.parentValues = new object[]
             {
@@ -230,8 +230,8 @@ namespace BelroVio.Views.Modules.Services
             Content = rootGrid;
         }
 
-        // The template loaders InitializeComponent uses, as compiled XAML names them: root is this
-        // page, and parentValues are the objects above the template, where ac looks up its
+        // The template loaders InitializeComponent uses: root is this page, and parentValues are
+        // the objects above the template, where ClearCategoryTemplateLoader looks up its
         // resources. Each loader makes one item view with the builder below.
         private abstract class TemplateLoader
         {
@@ -239,19 +239,19 @@ namespace BelroVio.Views.Modules.Services
             internal object[] parentValues;
         }
 
-        private sealed class y : TemplateLoader { internal object LoadDataTemplate() => root.CreateCategoryItemView(); }
-        private sealed class z : TemplateLoader { internal object LoadDataTemplate() => new CategoryItemTemplate().LoadDataTemplate(); }
-        private sealed class aa : TemplateLoader { internal object LoadDataTemplate() => root.CreateAllViews(); }
-        private sealed class ab : TemplateLoader { internal object LoadDataTemplate() => root.LoadDataTemplate(); }
-        private sealed partial class ac : TemplateLoader { }
-        private sealed class ad : TemplateLoader { internal object LoadDataTemplate() => root.CreateServiceCategoryTemplate(); }
-        private sealed class ae : TemplateLoader { internal object LoadDataTemplate() => root.LoadWideCategoryTemplate(); }
-        private sealed class af : TemplateLoader { internal object LoadDataTemplate() => root.LoadWideServiceTemplate(); }
+        private sealed class EvenServiceTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateEvenServiceView(); }
+        private sealed class UnevenServiceTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => new UnevenServiceItemTemplate().LoadDataTemplate(); }
+        private sealed class EvenCategoryTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateEvenCategoryView(); }
+        private sealed class UnevenCategoryTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateUnevenCategoryView(); }
+        private sealed partial class ClearCategoryTemplateLoader : TemplateLoader { }
+        private sealed class ClearServiceTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => root.CreateClearServiceView(); }
+        private sealed class WideCategoryTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => root.LoadWideCategoryTemplate(); }
+        private sealed class WideServiceTemplateLoader : TemplateLoader { internal object LoadDataTemplate() => root.LoadWideServiceTemplate(); }
 
         /// <summary>
-        /// Builds one category row. All bindings resolve against the row's BindingContext.
+        /// Builds one service row. All bindings resolve against the row's BindingContext.
         /// </summary>
-        private View CreateCategoryItemView() {
+        private View CreateEvenServiceView() {
             var grid = new Grid {
                 RowSpacing = 0,
                 Margin = new Thickness(0),
@@ -341,9 +341,9 @@ namespace BelroVio.Views.Modules.Services
             return value is OnPlatform<T> appOnPlatform ? appOnPlatform : (T)value;
         }
 
-        private sealed class CategoryItemTemplate {
+        private sealed class UnevenServiceItemTemplate {
             /// <summary>
-            /// Builds the row view for one category; bindings resolve against each item's binding
+            /// Builds the row view for one service; bindings resolve against each item's binding
             /// context.
             /// </summary>
             internal object LoadDataTemplate() {
@@ -433,13 +433,13 @@ namespace BelroVio.Views.Modules.Services
         }
 
         // Template for a single service category
-        protected DataTemplate CategoryTemplate => new DataTemplate(CreateAllViews);
+        protected DataTemplate CategoryTemplate => new DataTemplate(CreateEvenCategoryView);
 
         /// <summary>
         /// Builds one row: text column on the left, image on the right, each taking half the width.
         /// Resource lookups throw if a key is absent from the application resources.
         /// </summary>
-        protected Grid CreateAllViews()
+        protected Grid CreateEvenCategoryView()
         {
             var grid = new Grid();
 
@@ -528,7 +528,7 @@ namespace BelroVio.Views.Modules.Services
         /// the name, the item count and an arrow stacked vertically. Returns a new tree per call,
         /// so each entry gets its own name scope.
         /// </summary>
-        private object LoadDataTemplate() {
+        private object CreateUnevenCategoryView() {
             var root = new Grid();
             var nameScope = new NameScope();
             // The name scope lets "ImageElement" be looked up inside this entry without clashing
@@ -594,7 +594,7 @@ namespace BelroVio.Views.Modules.Services
             return root;
         }
 
-        private sealed partial class ac
+        private sealed partial class ClearCategoryTemplateLoader
         {
             /// <summary>
             /// Builds one category row: image in column 0, name and count stacked in column 1,
@@ -719,7 +719,7 @@ namespace BelroVio.Views.Modules.Services
                 namespaceResolver.Add("layouts", "clr-namespace:AiForms.Layouts;assembly=AiForms.Layouts");
                 namespaceResolver.Add("iconize", "clr-namespace:Plugin.Iconize;assembly=Plugin.Iconize");
                 namespaceResolver.Add("templateSelectors", "clr-namespace:BelroVio.Controls.TemplateSelectors;assembly=BelroVio");
-                serviceProvider.Add(typeof(IXamlTypeResolver), new XamlTypeResolver(namespaceResolver, typeof(ac).GetTypeInfo().Assembly));
+                serviceProvider.Add(typeof(IXamlTypeResolver), new XamlTypeResolver(namespaceResolver, typeof(ClearCategoryTemplateLoader).GetTypeInfo().Assembly));
                 serviceProvider.Add(typeof(IXmlLineInfoProvider), new XmlLineInfoProvider(new XmlLineInfo(lineNumber, linePosition)));
 
                 // Throws if no dictionary in the chain holds the key; the caller's cast then
@@ -730,11 +730,11 @@ namespace BelroVio.Views.Modules.Services
         }
 
         /// <summary>
-        /// Builds one category row: column 0 image, column 1 title, subtitle and badge, column 2
+        /// Builds one service row: column 0 image, column 1 title, subtitle and badge, column 2
         /// arrow, and a full-width separator in row 1. Every binding path resolves against each
         /// item's BindingContext.
         /// </summary>
-        private View CreateServiceCategoryTemplate()
+        private View CreateClearServiceView()
         {
             var grid = new Grid() { RowSpacing = 0.0, Margin = new Thickness(0.0) };
             // Star widths split what Auto column 2 leaves at 35:65; with 300 units left, the image
