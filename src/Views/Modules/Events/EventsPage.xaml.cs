@@ -46,18 +46,18 @@ namespace BelroVio.Views.Modules.Events
                 // one-unit height request.
                 grid.RowDefinitions.Add(new RowDefinition() { Height = GridLength.Auto });
 
-                Image item1 = new Image()
+                Image image = new Image()
                 {
                     Margin = 10,
                     WidthRequest = 80,
                     HeightRequest = 80,
                     Aspect = Aspect.AspectFill
                 };
-                Grid.SetColumn(item1, 0);
-                Grid.SetRow(item1, 0);
+                Grid.SetColumn(image, 0);
+                Grid.SetRow(image, 0);
                 // The binding path is nested, so the bound event needs an Image member exposing
                 // Small; if either is missing, the picture stays empty instead of failing.
-                item1.SetBinding(Image.SourceProperty, "Image.Small");
+                image.SetBinding(Image.SourceProperty, "Image.Small");
 
                 Label title = new Label
                 {
@@ -96,7 +96,7 @@ namespace BelroVio.Views.Modules.Events
                 };
                 to.SetBinding(Label.TextProperty, "To", stringFormat: "Al {0:dd-MM-yyyy}");
 
-                StackLayout item2 = new StackLayout()
+                StackLayout textStack = new StackLayout()
                 {
                     Padding = 0,
                     Spacing = 0,
@@ -118,8 +118,8 @@ namespace BelroVio.Views.Modules.Events
                     }
 
                 };
-                Grid.SetColumn(item2, 1);
-                Grid.SetRow(item2, 0);
+                Grid.SetColumn(textStack, 1);
+                Grid.SetRow(textStack, 0);
 
                 IconImage goToDetail = new IconImage()
                 {
@@ -147,8 +147,8 @@ namespace BelroVio.Views.Modules.Events
                 // arrow together.
                 Grid.SetColumnSpan(separator, 3);
 
-                grid.Children.Add(item1);
-                grid.Children.Add(item2);
+                grid.Children.Add(image);
+                grid.Children.Add(textStack);
                 grid.Children.Add(goToDetail);
                 grid.Children.Add(separator);
                 return grid;
@@ -162,7 +162,7 @@ namespace BelroVio.Views.Modules.Events
             BoardEvents.ItemTemplate = new AlternateDataTemplateSelector
             {
                 EvenTemplate = new DataTemplate(new EventItemTemplate().LoadDataTemplate),
-                UnevenTemplate = new DataTemplate(LoadDataTemplate)
+                UnevenTemplate = new DataTemplate(CreateUnevenEventView)
             };
             WideEvents.ItemTemplate = new DataTemplate(new WideEventItemTemplate().LoadDataTemplate);
         }
@@ -190,11 +190,11 @@ namespace BelroVio.Views.Modules.Events
                 };
                 // A new name scope per template instance lets every row register "ImageElement"
                 // without clashing with the same name in other rows.
-                var mainGridName = new NameScope();
-                NameScope.SetNameScope(mainGrid, mainGridName);
+                var nameScope = new NameScope();
+                NameScope.SetNameScope(mainGrid, nameScope);
 
-                // Content Grid
-                var contentGrid = new StackLayout
+                // Content stack
+                var contentStack = new StackLayout
                 {
                     Orientation = StackOrientation.Vertical,
                     Spacing = 0,
@@ -215,7 +215,7 @@ namespace BelroVio.Views.Modules.Events
 
                 title.SetBinding(Label.TextProperty, new Binding("Title"));
 
-                contentGrid.Children.Add(title);
+                contentStack.Children.Add(title);
 
                 // Subtitle
                 var subTitle = new Label()
@@ -228,7 +228,7 @@ namespace BelroVio.Views.Modules.Events
 
                 subTitle.SetBinding(Label.TextProperty, new Binding("Subtitle"));
 
-                contentGrid.Children.Add(subTitle);
+                contentStack.Children.Add(subTitle);
 
                 // Horizontal date
                 var horizontalDate = new StackLayout
@@ -260,7 +260,7 @@ namespace BelroVio.Views.Modules.Events
                 toDate.SetBinding(Label.TextProperty, new Binding("To", stringFormat: "Al {0:dd-MM-yyyy}"));
                 horizontalDate.Children.Add(toDate);
                 
-                contentGrid.Children.Add(horizontalDate);
+                contentStack.Children.Add(horizontalDate);
 
                 var icon = new Plugin.Iconize.IconImage
                 {
@@ -271,9 +271,9 @@ namespace BelroVio.Views.Modules.Events
                     IconColor = (Color) Application.Current.Resources["PrimaryTextColor"]
                 };
 
-                contentGrid.Children.Add(icon);
+                contentStack.Children.Add(icon);
 
-                mainGrid.Children.Add(contentGrid);
+                mainGrid.Children.Add(contentStack);
 
                 // Image
                 Image image = new Image
@@ -299,7 +299,7 @@ namespace BelroVio.Views.Modules.Events
 
                 // This registers the image under a name that can be looked up in this row's scope.
                 // The StyleId is set only when empty, so an id already on the element is kept.
-                ((INameScope)mainGridName).RegisterName("ImageElement", image);
+                ((INameScope)nameScope).RegisterName("ImageElement", image);
                 if (image.StyleId == null)
                 {
                     image.StyleId = "ImageElement";
@@ -315,7 +315,7 @@ namespace BelroVio.Views.Modules.Events
         /// Builds one list entry; it is called as a template factory, so each call must return a
         /// fresh view tree.
         /// </summary>
-        private object LoadDataTemplate()
+        private object CreateUnevenEventView()
         {
             var image = new Image
             {
