@@ -35,7 +35,7 @@ namespace BelroVio.Components.Dashboard
         private static void ItemPropertyChanged(BindableObject bindable, object oldValue, object newValue)
         {
             var items = (List<AppModule>)newValue;
-            var page = (DashboardGrid)bindable;
+            var dashboard = (DashboardGrid)bindable;
 
             // A null list changes nothing, so the current tiles stay.
             if (items == null) return;
@@ -44,15 +44,15 @@ namespace BelroVio.Components.Dashboard
             // size.
             items = items.Where(item => item.ShowInDashboard).OrderBy(x => x.Order).ToList();
 
-            page.GridLayout.Children.Clear();
+            dashboard.GridLayout.Children.Clear();
 
             // Must run before tiles are placed, since it sets the row and column counts the loops
             // use.
-            ConfigureTable(ref page, items.Count);
+            ConfigureTable(ref dashboard, items.Count);
 
             // apply background color right away
-            page.BackgroundColorGrid.BackgroundColor = Color.FromHex(Variables.SelectedStore.DashboardSettings.BackgroundColor);
-            page.BackgroundColorGrid.Opacity = 1;
+            dashboard.BackgroundColorGrid.BackgroundColor = Color.FromHex(Variables.SelectedStore.DashboardSettings.BackgroundColor);
+            dashboard.BackgroundColorGrid.Opacity = 1;
 
             if (!string.IsNullOrEmpty(Variables.SelectedStore.DashboardSettings.BackgroundImage))
             {
@@ -62,17 +62,17 @@ namespace BelroVio.Components.Dashboard
                     Uri = new Uri(Variables.SelectedStore.DashboardSettings.BackgroundImage + BelroVio.Sdk.Glide.Presets.ExtraLarge.GetParameters())
                 };
 
-                page.BackgroundImage.Source = customSource;
+                dashboard.BackgroundImage.Source = customSource;
 
                 // With an image set, the colour layer is hidden so the image shows behind the
                 // tiles.
-                page.BackgroundColorGrid.Opacity = 0;
+                dashboard.BackgroundColorGrid.Opacity = 0;
             }
 
             var itemIndex = 0;
-            for (var row = 0; row < page._rowsNumber; row++)
+            for (var row = 0; row < dashboard._rowsNumber; row++)
             {
-                for (var col = 0; col < page._columnsNumber; col++)
+                for (var col = 0; col < dashboard._columnsNumber; col++)
                 {
                     // Tiles fill row by row; a partly filled grid leaves empty cells, e.g. 5 items
                     // in 2×3 leave the last cell empty.
@@ -82,12 +82,12 @@ namespace BelroVio.Components.Dashboard
                     var item = items[itemIndex];
                     itemIndex++;
 
-                    var boxView = new DashboardItem
+                    var tile = new DashboardItem
                     {
                         Item = item
                     };
 
-                    page.GridLayout.Children.Add(boxView, col, row);
+                    dashboard.GridLayout.Children.Add(tile, col, row);
                 }
             }
         }
@@ -96,33 +96,33 @@ namespace BelroVio.Components.Dashboard
         /// Up to 4 items gives 2×2, 5–6 gives 2×3, otherwise 3×3; anything past 9 items gets no
         /// tile.
         /// </summary>
-        private static void ConfigureTable(ref DashboardGrid page, int itemsCount)
+        private static void ConfigureTable(ref DashboardGrid dashboard, int itemsCount)
         {
             if (itemsCount <= 4)
             {
-                page._columnsNumber = 2;
-                page._rowsNumber = 2;
+                dashboard._columnsNumber = 2;
+                dashboard._rowsNumber = 2;
             }
             else if (itemsCount <= 6)
             {
-                page._columnsNumber = 2;
-                page._rowsNumber = 3;
+                dashboard._columnsNumber = 2;
+                dashboard._rowsNumber = 3;
             }
             else
             {
-                page._columnsNumber = 3;
-                page._rowsNumber = 3;
+                dashboard._columnsNumber = 3;
+                dashboard._rowsNumber = 3;
             }
 
-            page.GridLayout.RowDefinitions.Clear();
-            page.GridLayout.ColumnDefinitions.Clear();
-            for (var i = 0; i < page._rowsNumber; i++)
+            dashboard.GridLayout.RowDefinitions.Clear();
+            dashboard.GridLayout.ColumnDefinitions.Clear();
+            for (var i = 0; i < dashboard._rowsNumber; i++)
             {
-                page.GridLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
+                dashboard.GridLayout.RowDefinitions.Add(new RowDefinition { Height = new GridLength(1, GridUnitType.Star) });
             }
-            for (var col = 0; col < page._columnsNumber; col++)
+            for (var col = 0; col < dashboard._columnsNumber; col++)
             {
-                page.GridLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
+                dashboard.GridLayout.ColumnDefinitions.Add(new ColumnDefinition { Width = new GridLength(1, GridUnitType.Star) });
             }
         }
 
