@@ -10,14 +10,14 @@ namespace BelroVio.ViewModels.Modules.Cards
     public class CardViewModel : ViewModelBase<CardType>, IThemedViewModel
     {
         private PrizesViewModel _prizesViewModel;
-        private HistoryViewModel _barWalletViewModel;
+        private HistoryViewModel _historyViewModel;
 
         public CardViewModel()
         {
             // Child view models are resolved once at construction and reused on each
             // initialization.
             _prizesViewModel = Locator.Instance.Resolve<PrizesViewModel>();
-            _barWalletViewModel = Locator.Instance.Resolve<HistoryViewModel>();
+            _historyViewModel = Locator.Instance.Resolve<HistoryViewModel>();
         }
 
         public override async Task InitializeAsync(CardType cardType)
@@ -37,8 +37,8 @@ namespace BelroVio.ViewModels.Modules.Cards
 
         public HistoryViewModel HistoryViewModel
         {
-            get => _barWalletViewModel;
-            set => SetProperty(ref _barWalletViewModel, value);
+            get => _historyViewModel;
+            set => SetProperty(ref _historyViewModel, value);
         }
     }
 }
