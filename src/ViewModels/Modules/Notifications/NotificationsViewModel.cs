@@ -39,10 +39,10 @@ namespace BelroVio.ViewModels.Modules.Notifications
         /// </summary>
         private async void OnTapNotificationCommand(object obj)
         {
-            var interesting = (Notification)obj;
+            var notification = (Notification)obj;
             try
             {
-                await NavigationService.NavigateToAsync<NotificationViewModel, Notification>(interesting, AppModule);
+                await NavigationService.NavigateToAsync<NotificationViewModel, Notification>(notification, AppModule);
             }
             catch (Exception e)
             {
