@@ -35,11 +35,11 @@ namespace BelroVio.ViewModels.Modules.Services
 
         public ICommand TapServiceCategoryCommand => new Command<ServiceCategory>(OnTapServiceCategoryCommand);
 
-        private async void OnTapServiceCategoryCommand(ServiceCategory service)
+        private async void OnTapServiceCategoryCommand(ServiceCategory serviceCategory)
         {
             try
             {
-                await NavigationService.NavigateToAsync<ServicesViewModel, ServiceCategory>(service, AppModule, true);
+                await NavigationService.NavigateToAsync<ServicesViewModel, ServiceCategory>(serviceCategory, AppModule, true);
             }
             catch (Exception e)
             {
