@@ -142,7 +142,7 @@ namespace BelroVio.ViewModels.Navigation
         {
             if (Variables.User != null)
             {
-                AppSettings.AccessToken = Variables.User.Device.JwtToken ?? null;
+                AppSettings.AccessToken = Variables.User.Device.JwtToken;
                 Sdk.ApiClient.SetToken(AppSettings.AccessToken);
             }
             else
