@@ -118,11 +118,11 @@ namespace BelroVio.Sdk.Classes.RestClient
             };
         }
 
-        string ToQueryString(List<GenericRestParameter> list)
+        string ToQueryString(List<GenericRestParameter> parameters)
         {
-            var list2 = list.Select(item => $"{System.Web.HttpUtility.UrlEncode(item.Key)}={System.Web.HttpUtility.UrlEncode(Convert.ToString(item.Value, System.Globalization.CultureInfo.InvariantCulture))}").ToList();
+            var pairs = parameters.Select(item => $"{System.Web.HttpUtility.UrlEncode(item.Key)}={System.Web.HttpUtility.UrlEncode(Convert.ToString(item.Value, System.Globalization.CultureInfo.InvariantCulture))}").ToList();
 
-            return $"?{String.Join("&", list2)}";
+            return $"?{String.Join("&", pairs)}";
         }
 
         /// <summary>
