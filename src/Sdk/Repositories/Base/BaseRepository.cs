@@ -17,7 +17,7 @@ namespace BelroVio.Sdk.Repositories.Base
     public class BaseRepository
     {
         private readonly IMyRestClient _client;
-        private readonly GenericRestParameter _tokenparameter;
+        private readonly GenericRestParameter _tokenParameter;
         private readonly GenericRestParameter _languageParameter;
         private readonly GenericRestParameter _pushTokenParameter;
 
@@ -32,7 +32,7 @@ namespace BelroVio.Sdk.Repositories.Base
         protected BaseRepository()
         {
             _client = ApiClient.Client;
-            _tokenparameter = ApiClient.TokenParameter;
+            _tokenParameter = ApiClient.TokenParameter;
             _languageParameter = ApiClient.LanguageParameter;
             _pushTokenParameter = ApiClient.PushTokenParameter;
         }
@@ -44,8 +44,8 @@ namespace BelroVio.Sdk.Repositories.Base
         /// </summary>
         protected Task<T> Execute<T>(GenericRestRequest request, IDictionary<string, object> parameters = null, IDictionary<string, object> urlParameters = null, IMyRestClient client = null, bool stringResponse = false, bool useToken = true)
         {
-            if (_tokenparameter != null && useToken)
-                request.AddParameter(_tokenparameter);
+            if (_tokenParameter != null && useToken)
+                request.AddParameter(_tokenParameter);
 
             if (_languageParameter != null)
                 request.AddParameter(_languageParameter);
