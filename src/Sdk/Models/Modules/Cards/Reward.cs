@@ -27,8 +27,7 @@ namespace BelroVio.Sdk.Models.Modules.Cards
             {
                 // Only PricePoints decides whether a value is shown. A Price without PricePoints
                 // still gives "--".
-                var points = PricePoints;
-                if (points == null)
+                if (PricePoints == null)
                     return "--";
                 // Example: PricePoints 50 and Price 2.5 give "50 Punti + " followed by 2.5 in the
                 // current culture's currency format. If Price is null, the text ends after "+ ".
