@@ -70,8 +70,8 @@ namespace BelroVio.Sdk.Models
         /// <summary>
         /// Null when no birthday is known.
         /// </summary>
-        private System.Nullable<System.DateTime> _birthday;
-        public System.Nullable<System.DateTime> Birthday { get => _birthday; set => SetProperty(ref _birthday, value); }
+        private System.DateTime? _birthday;
+        public System.DateTime? Birthday { get => _birthday; set => SetProperty(ref _birthday, value); }
 
         /// <summary>
         /// Adding or removing items raises no change; assign a new list to notify.

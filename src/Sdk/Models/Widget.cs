@@ -14,8 +14,8 @@ namespace BelroVio.Sdk.Models
         /// <summary>
         /// Null when the JSON carries no module; nothing here ties it to Type.
         /// </summary>
-        private System.Nullable<ModuleType> _moduleType;
-        public System.Nullable<ModuleType> ModuleType { get => _moduleType; set => SetProperty(ref _moduleType, value); }
+        private ModuleType? _moduleType;
+        public ModuleType? ModuleType { get => _moduleType; set => SetProperty(ref _moduleType, value); }
 
         /// <summary>
         /// Defaults to 0 when omitted.

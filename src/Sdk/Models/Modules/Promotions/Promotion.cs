@@ -14,7 +14,7 @@ namespace BelroVio.Sdk.Models.Modules.Promotions
         private string _description;
         private double _price;
         private short _points;
-        private System.Nullable<short> _discount;
+        private short? _discount;
         private DateTime _from;
         private DateTime _to;
         private Image _image;
@@ -56,7 +56,7 @@ namespace BelroVio.Sdk.Models.Modules.Promotions
         /// <summary>
         /// Null means no discount; a discount of 0 still makes HaveDiscount true.
         /// </summary>
-        public System.Nullable<short> Discount { get => _discount; set => SetProperty(ref _discount, value); }
+        public short? Discount { get => _discount; set => SetProperty(ref _discount, value); }
         /// <summary>
         /// Not nullable: an omitted date becomes DateTime.MinValue.
         /// </summary>
