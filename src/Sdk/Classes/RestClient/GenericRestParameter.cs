@@ -4,7 +4,8 @@ using System;
 namespace BelroVio.Sdk.Classes.RestClient
 {
     /// <summary>
-    /// Value is cast to string by HttpRestClient, so a non-string value fails there.
+    /// HttpRestClient casts a header's Value to string, so a header with a non-string value is
+    /// silently left out; other parameters go into its query string as invariant-culture text.
     /// </summary>
     public class GenericRestParameter
     {
