@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Newtonsoft.Json;
-using BelroVio.Sdk.Classes;
 using BelroVio.Sdk.Classes.Converters;
 using BelroVio.Sdk.Models.Base;
 using BelroVio.Sdk.Models.Interfaces;
