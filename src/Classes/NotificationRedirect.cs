@@ -67,7 +67,7 @@ namespace BelroVio.Classes
             var backendModel = Locator.Instance.ResolveNamed<IBackendModel>(modelClassName);
             backendModel.Id = _modelId;
 
-            var NavigationService = Locator.Instance.Resolve<INavigationService>();
+            var navigationService = Locator.Instance.Resolve<INavigationService>();
 
             // Switches on module.Type; types without a case, such as GeoPoints, PushNotifications
             // or ExpressBookings, open nothing.
@@ -78,7 +78,7 @@ namespace BelroVio.Classes
                 case ModuleType.Gallery:
 
                     // navigate to photo gallery
-                    await NavigationService.NavigateToAsync<GalleryViewModel>(module);
+                    await navigationService.NavigateToAsync<GalleryViewModel>(module);
 
                     break;
                 case ModuleType.Posts:
@@ -86,63 +86,63 @@ namespace BelroVio.Classes
                     // Each cast needs the resolved model to be of the module's type, or it throws
                     // InvalidCastException.
                     var post = (Post)backendModel;
-                    await NavigationService.NavigateToAsync<PostViewModel, Post>(post, module);
+                    await navigationService.NavigateToAsync<PostViewModel, Post>(post, module);
 
                     break;
                 case ModuleType.Events:
 
                     var _event = (Event)backendModel;
-                    await NavigationService.NavigateToAsync<EventViewModel, Event>(_event, module);
+                    await navigationService.NavigateToAsync<EventViewModel, Event>(_event, module);
 
                     break;
                 case ModuleType.Services:
 
                     var service = (Service)backendModel;
-                    await NavigationService.NavigateToAsync<ServiceViewModel, Service>(service, module);
+                    await navigationService.NavigateToAsync<ServiceViewModel, Service>(service, module);
 
                     break;
                 case ModuleType.Promotions:
 
 
                     var promotion = (Promotion)backendModel;
-                    await NavigationService.NavigateToAsync<PromotionViewModel, Promotion>(promotion, module);
+                    await navigationService.NavigateToAsync<PromotionViewModel, Promotion>(promotion, module);
 
                     break;
                 case ModuleType.Cards:
 
 
                     var cardType = new CardType { Id = backendModel.Id };
-                    await NavigationService.NavigateToAsync<CardViewModel, CardType>(cardType, module);
+                    await navigationService.NavigateToAsync<CardViewModel, CardType>(cardType, module);
 
                     break;
                 case ModuleType.Offers:
 
                     // Written fully qualified because this namespace is not among the usings.
                     var offer = (Sdk.Models.Modules.Offers.Offer)backendModel;
-                    await NavigationService.NavigateToAsync<OfferViewModel, Sdk.Models.Modules.Offers.Offer>(offer, module);
+                    await navigationService.NavigateToAsync<OfferViewModel, Sdk.Models.Modules.Offers.Offer>(offer, module);
 
                     break;
                 case ModuleType.Bookings:
 
                     // navigate to bookings screen
-                    await NavigationService.NavigateToAsync<BookingsViewModel>(module);
+                    await navigationService.NavigateToAsync<BookingsViewModel>(module);
 
                     break;
                 case ModuleType.Aboutus:
 
-                    await NavigationService.NavigateToAsync<AboutViewModel>(module);
+                    await navigationService.NavigateToAsync<AboutViewModel>(module);
 
                     // Go to aboutus module
                     break;
                 case ModuleType.ExternalLinks:
 
-                    await NavigationService.NavigateToAsync<ExternalLinksViewModel>(module);
+                    await navigationService.NavigateToAsync<ExternalLinksViewModel>(module);
 
                     // Go to external links
                     break;
                 case ModuleType.Contacts:
 
-                    await NavigationService.NavigateToAsync<ContactsViewModel>(module);
+                    await navigationService.NavigateToAsync<ContactsViewModel>(module);
 
                     // Go to Contacts module
                     break;
