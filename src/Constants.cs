@@ -18,7 +18,7 @@ namespace BelroVio
         public const string LogEntriesId = "YOUR_LOGENTRIES_TOKEN";
         private const string _oneSignalId = "YOUR_ONESIGNAL_APP_ID";
 
-        public static string OneSignalId => "YOUR_ONESIGNAL_APP_ID";
+        public static string OneSignalId => _oneSignalId;
        
         public static string Url => "panel.example";
         public static string AppId => "YOUR_APP_ID";
